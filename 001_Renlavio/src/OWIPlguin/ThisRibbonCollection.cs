@@ -1,0 +1,13 @@
+namespace OWIPlguin
+{
+    internal class ThisRibbonCollection : Microsoft.Office.Tools.Ribbon.RibbonReadOnlyCollection
+    {
+        internal OWIRibbonMailWrite OWIRibbonMailWrite
+        {
+            get
+            {
+                return this.GetRibbon<OWIRibbonMailWrite>();
+            }
+        }
+    }
+}
