@@ -4,6 +4,7 @@ using Outlook.WorkItems.Extension.Addin.Forms;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
+using Globals = Renlavio.Outlook.WorkItems.Extension.Globals;
 
 namespace Outlook.WorkItems.Extension.Addin
 {

@@ -7,7 +7,7 @@ using Microsoft.TeamFoundation;
 using Microsoft.TeamFoundation.Client;
 using Microsoft.TeamFoundation.Framework.Client;
 using Microsoft.TeamFoundation.WorkItemTracking.Client;
-using Outlook.WorItems.Extension.Managers;
+using AlertManager = Outlook.WorItems.Extension.Managers.AlertManager;
 
 namespace Outlook.WorkItems.Extension.Controls
 {

@@ -6,6 +6,7 @@ namespace OWIPlguin {
     using Microsoft.Office.Tools.Outlook;
     using Outlook = Microsoft.Office.Interop.Outlook;
     using Office = Microsoft.Office.Core;
+    using ThisAddIn = Renlavio.Outlook.WorkItems.Extension.ThisAddIn;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "9.0.0.0")]
@@ -59,7 +60,7 @@ namespace OWIPlguin {
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "9.0.0.0")]
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal sealed class ThisRibbonCollection : Microsoft.Office.Tools.Ribbon.RibbonReadOnlyCollection {
+    internal sealed partial class ThisRibbonCollection : Microsoft.Office.Tools.Ribbon.RibbonReadOnlyCollection {
 
         internal ThisRibbonCollection this[Outlook.Inspector inspector] {
             get {

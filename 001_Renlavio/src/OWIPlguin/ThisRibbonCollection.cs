@@ -1,6 +1,6 @@
 namespace OWIPlguin
 {
-    internal class ThisRibbonCollection : Microsoft.Office.Tools.Ribbon.RibbonReadOnlyCollection
+    internal partial class ThisRibbonCollection : Microsoft.Office.Tools.Ribbon.RibbonReadOnlyCollection
     {
         internal OWIRibbonMailWrite OWIRibbonMailWrite
         {

@@ -1,3 +1,6 @@
+using Outlook.WorkItems.Extension.Managers.TeamBuildManager;
+using Outlook.WorkItems.Extension.Managers.TeamProjectManager;
+
 namespace Renlavio.Outlook.WorkItems.Extension
 {
     using System;
@@ -25,7 +28,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
         {
             // The button's Tag holds the folder path that GetFolderFromPath resolves to a folder.
             MAPIFolder folder = this.GetFolderFromPath(((Office._CommandBarButton)(Ctrl)).Tag.ToString());
-            using (FolderLinkTeamProjectForm frm = new FolderLinkTeamProjectForm(folder))
+            using (global::Outlook.WorkItems.Extension.Addin.Forms.FolderLinkTeamProjectForm frm = new global::Outlook.WorkItems.Extension.Addin.Forms.FolderLinkTeamProjectForm(folder))
             {
                 // Folder events are re-initialised only when the dialog returns OK, so a cancelled
                 // link leaves the current subscriptions unchanged.
@@ -86,6 +89,10 @@ namespace Renlavio.Outlook.WorkItems.Extension
                         {
                             item.CreateWIAction.DoAction(m);
                         }
+                        if (item.UploadAttachmentsAction != null)
+                        {
+                            item.UploadAttachmentsAction.DoAction(m);
+                        }
                     }
                 }
             }
@@ -104,6 +111,34 @@ namespace Renlavio.Outlook.WorkItems.Extension
         #endregion
 
         #region private functions
+        /// <summary>
+        /// Subscribes to the arrival of items in every folder linked to a team project, after
+        /// dropping the earlier subscriptions.
+        /// </summary>
+        private void InitFoldersEvent()
+        {
+            ReleaseFoldersEvent();
+            folders = new List<MAPIFolder>();
+            foreach (TeamProjectLink link in TeamProjectLinksManager.GetAllTeamProjectLink())
+            {
+                MAPIFolder folder = this.Application.Session.GetFolderFromID(link.FolderEntryID, link.FolderStoreID);
+                // The Items object is kept, otherwise its event subscription would be lost.
+                Items items = folder.Items;
+                items.ItemAdd += new ItemsEvents_ItemAddEventHandler(Items_ItemAdd);
+                folders.Add(folder);
+                foldersItems.Add(items);
+            }
+        }
+
+        private void ReleaseFoldersEvent()
+        {
+            foreach (Items items in foldersItems)
+            {
+                items.ItemAdd -= new ItemsEvents_ItemAddEventHandler(Items_ItemAdd);
+            }
+            foldersItems.Clear();
+        }
+
         private MAPIFolder GetFolderFromPath(string path)
         {
             // Both separators are accepted, so "a/b" and "a\b" resolve the same way.
@@ -121,6 +156,44 @@ namespace Renlavio.Outlook.WorkItems.Extension
             return folder;
         }
         #endregion
+
+        private void ThisAddIn_Startup(object sender, System.EventArgs e)
+        {
+            m_explorer = this.Application.ActiveExplorer();
+            _topMenu = (Office.CommandBarPopup)m_explorer.CommandBars.ActiveMenuBar.Controls.Add(Office.MsoControlType.msoControlPopup, missing, missing, missing, true);
+            _topMenu.Caption = "Team";
+            manageTPMenuItem = (Office.CommandBarButton)_topMenu.Controls.Add(Office.MsoControlType.msoControlButton, missing, missing, missing, true);
+            manageTPMenuItem.Caption = "Manage Team Projects...";
+            manageTPMenuItem.Click += new Office._CommandBarButtonEvents_ClickEventHandler(manageTPMenuItem_Click);
+            aboutItem = (Office.CommandBarButton)_topMenu.Controls.Add(Office.MsoControlType.msoControlButton, missing, missing, missing, true);
+            aboutItem.Caption = "About...";
+            aboutItem.Click += new Office._CommandBarButtonEvents_ClickEventHandler(aboutItem_Click);
+            this.Application.FolderContextMenuDisplay += new ApplicationEvents_11_FolderContextMenuDisplayEventHandler(Application_FolderContextMenuDisplay);
+
+            InitFoldersEvent();
+
+            // Build calendars are brought up to date once, when Outlook starts.
+            foreach (BuildCalendarLink link in TeamBuildLinksManager.GetAllBuildCalendarLink())
+            {
+                if (link.SynchronizeBuildAction != null)
+                {
+                    link.SynchronizeBuildAction.DoAction(this.Application.Session.GetFolderFromID(link.FolderEntryID, link.FolderStoreID));
+                }
+            }
+        }
+
+        private void ThisAddIn_Shutdown(object sender, System.EventArgs e)
+        {
+            ReleaseFoldersEvent();
+        }
+
+        private void Application_FolderContextMenuDisplay(Office.CommandBar CommandBar, MAPIFolder Folder)
+        {
+            createLinkTP = (Office.CommandBarButton)CommandBar.Controls.Add(Office.MsoControlType.msoControlButton, missing, missing, missing, true);
+            createLinkTP.Caption = "Link to Team Project...";
+            createLinkTP.Tag = Folder.FolderPath;
+            createLinkTP.Click += new Office._CommandBarButtonEvents_ClickEventHandler(createLinkTP_Click);
+        }
 
         private void InternalStartup()
         {

@@ -217,8 +217,15 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
                     {
                         foreach (Microsoft.Office.Interop.Outlook.Attachment attachment in item.Attachments)
                         {
-                            String dir = Path.GetTempPath();
-                            String targetFile = dir + @"\" + Path.GetFileName(attachment.FileName);
+                            String dir = Path.GetFullPath(Path.GetTempPath());
+                            String attachmentName = Path.GetFileName(attachment.FileName);
+                            if (String.IsNullOrEmpty(attachmentName) || attachmentName == "." || attachmentName == "..")
+                                continue;
+                            String targetFile = Path.GetFullPath(Path.Combine(dir, attachmentName));
+                            // The file must sit directly in the temp folder, otherwise the
+                            // attachment is skipped.
+                            if (!String.Equals(Path.GetDirectoryName(targetFile), dir.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
+                                continue;
                             attachment.SaveAsFile(targetFile);
                             wi.Attachments.Add(new Microsoft.TeamFoundation.WorkItemTracking.Client.Attachment(targetFile));
                         }

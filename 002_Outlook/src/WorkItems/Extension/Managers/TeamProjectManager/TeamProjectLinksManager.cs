@@ -5,14 +5,15 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 using System.Xml.Linq;
 using System.IO;
 using Microsoft.TeamFoundation.WorkItemTracking.Client;
+using Microsoft.TeamFoundation.Client;
 
-namespace Renlavio.Outlook.WorkItems.Extension
+namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
 {
     /// <summary>
     /// The TeamProjectLinksManager manages the links between folders and team projects.
     /// It is used to save and restore the informations in xml 
     /// </summary>
-    internal static class TeamProjectLinksManager
+    public static class TeamProjectLinksManager
     {
         /// <summary>
         /// Contains the path of the folder links file
@@ -57,6 +58,9 @@ namespace Renlavio.Outlook.WorkItems.Extension
                             TeamProjectName = xelt.Element("LinkTFS").Attribute("teamProject").Value,
                             TeamServerName = xelt.Element("LinkTFS").Attribute("teamServer").Value
                         };
+                    // A link saved without its server URI is reached through the server name.
+                    XAttribute xuri = xelt.Element("LinkTFS").Attribute("teamServerUri");
+                    teamProjectLink.TeamServerUri = xuri != null ? xuri.Value : TfsTeamProjectCollection.GetFullyQualifiedUriForName(teamProjectLink.TeamServerName).ToString();
 
                     // A link element without a CreateWIAction child leaves CreateWIAction null,
                     // which AddTeamProjectLink also treats as "no action" when writing.
@@ -64,6 +68,12 @@ namespace Renlavio.Outlook.WorkItems.Extension
                     {
                         teamProjectLink.CreateWIAction = new CreateWIAction();
                         teamProjectLink.CreateWIAction.DeserializeAction(xelt.Element("LinkTFS").Element("CreateWIAction"));
+                    }
+
+                    if (xelt.Element("LinkTFS").Element("UploadAttachmentsAction") != null)
+                    {
+                        teamProjectLink.UploadAttachmentsAction = new UploadAttachmentsAction();
+                        teamProjectLink.UploadAttachmentsAction.DeserializeAction(xelt.Element("LinkTFS").Element("UploadAttachmentsAction"));
                     }
 
                     // Add throws on a duplicate entryId, so a file holding two FolderLink elements
@@ -82,7 +92,15 @@ namespace Renlavio.Outlook.WorkItems.Extension
         /// <param name="teamServer">The name of the teamServer</param>
         /// <param name="teamProject">The name of the teamProject</param>
         /// <param name="action">The action used to create work items</param>
-        internal static void AddTeamProjectLink(string entryId, string storeId, string teamServer, string teamProject, CreateWIAction action)
+        public static void AddTeamProjectLink(string entryId, string storeId, string teamServer, string teamProject, CreateWIAction action)
+        {
+            AddTeamProjectLink(entryId, storeId, teamServer, TfsTeamProjectCollection.GetFullyQualifiedUriForName(teamServer).ToString(), teamProject, action, null);
+        }
+
+        /// <summary>
+        /// Adds or replaces the link of a folder, with the server URI and the upload action.
+        /// </summary>
+        public static void AddTeamProjectLink(string entryId, string storeId, string teamServer, string teamServerUri, string teamProject, CreateWIAction action, UploadAttachmentsAction uploadAction)
         {
             // The directory has to exist before Save at the end of this method, otherwise writing
             // a first link fails.
@@ -107,6 +125,8 @@ namespace Renlavio.Outlook.WorkItems.Extension
             teamProjectLink.FolderStoreID = storeId;
             teamProjectLink.TeamProjectName = teamProject;
             teamProjectLink.TeamServerName = teamServer;
+            teamProjectLink.TeamServerUri = teamServerUri;
+            teamProjectLink.UploadAttachmentsAction = uploadAction;
             // A null action clears any action saved earlier, since the XML element is rebuilt
             // without it.
             teamProjectLink.CreateWIAction = action;
@@ -141,11 +161,17 @@ namespace Renlavio.Outlook.WorkItems.Extension
                     new XAttribute("storeId", storeId),
                     new XElement("LinkTFS",
                         new XAttribute("teamServer", teamServer),
+                        new XAttribute("teamServerUri", teamServerUri),
                         new XAttribute("teamProject", teamProject)));
 
             if(action != null)
             {
                 xcontact.Element("LinkTFS").Add(action.SerializeAction());
+            }
+
+            if (uploadAction != null)
+            {
+                xcontact.Element("LinkTFS").Add(uploadAction.SerializeAction());
             }
 
             // The updated link is appended last, so its position in the file changes on every
@@ -160,7 +186,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
         /// </summary>
         /// <param name="entryId">The entryId of the Outlook Item</param>
         /// <returns>A value indicating where the entryID has already a link.</returns>
-        internal static bool ContainsTeamProjectLink(string entryId)
+        public static bool ContainsTeamProjectLink(string entryId)
         {
             return teamProjectLinks.ContainsKey(entryId);
         }
@@ -170,7 +196,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
         /// </summary>
         /// <param name="entryId">The EntryId of the Outlook Item</param>
         /// <returns>The teamProject.</returns>
-        internal static TeamProjectLink GetTeamProjectLink(string entryId)
+        public static TeamProjectLink GetTeamProjectLink(string entryId)
         {
             if (!ContainsTeamProjectLink(entryId))
                 throw new ApplicationException("No Team Project Link exist for this MAPIFolder");
@@ -181,7 +207,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
         /// This function is used to get all the teamProject.
         /// </summary>
         /// <returns>The list of the teamProject.</returns>
-        internal static List<TeamProjectLink> GetAllTeamProjectLink()
+        public static List<TeamProjectLink> GetAllTeamProjectLink()
         {
             return teamProjectLinks.Values.ToList();
         }
@@ -189,9 +215,9 @@ namespace Renlavio.Outlook.WorkItems.Extension
         /// <summary>
         /// This function is used to get the WorkItemStore.
         /// </summary>
-        /// <param name="teamServerName">The name of the teamServer</param>
+        /// <param name="teamServerName">The name or the URI of the teamServer</param>
         /// <returns>The WorkItemStore.</returns>
-        internal static WorkItemStore GetWorkItemStore(string teamServerName)
+        public static WorkItemStore GetWorkItemStore(string teamServerName)
         {
             // Stores are cached per server name for the lifetime of the add-in and never evicted;
             // the name is matched exactly, so different spellings of one server create separate
@@ -206,7 +232,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
         /// This method is used to remove a TeamProjectLink from the file and to the instance variable.
         /// </summary>
         /// <param name="entryId">The entryId of the folder whose link is removed</param>
-        internal static void RemoveProjectLink(string entryId)
+        public static void RemoveProjectLink(string entryId)
         {
             // Only links known in memory are removed from the file; an entryId absent from the
             // dictionary is left untouched on disk.
