@@ -10,6 +10,7 @@ namespace OWIPlguin
     using Microsoft.Office.Interop.Outlook;
     using Microsoft.Win32;
     using Microsoft.TeamFoundation.Client;
+    using OWIPlguin.Forms;
 
     public partial class OWIRibbonMail
     {

@@ -79,6 +79,11 @@ namespace Microsoft.TeamFoundation.Client
         {
         }
 
+        public TfsConfigurationServer ConfigurationServer
+        {
+            get { return new TfsConfigurationServer(Uri); }
+        }
+
         /// <summary>
         /// The URI of the server with this name.
         /// </summary>

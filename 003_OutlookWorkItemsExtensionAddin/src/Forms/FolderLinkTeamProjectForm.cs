@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using Outlook.WorkItems.Extension.Managers.TeamProjectManager;
 using Microsoft.TeamFoundation.WorkItemTracking.Client;
+using FormatMail = OWIPlguin.FormatMail;
 
 
 namespace Outlook.WorkItems.Extension.Addin.Forms

@@ -18,6 +18,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
     using Outlook.WorkItems.Extension.Addin.Forms;
     using Outlook.WorkItems.Extension.Managers;
     using Outlook.WorkItems.Extension.Managers.TeamProjectManager;
+    using RelatedWorkItemsForm = OWIPlguin.RelatedWorkItemsForm;
 
     public class OWIRibbonAppointment : OfficeRibbon
     {

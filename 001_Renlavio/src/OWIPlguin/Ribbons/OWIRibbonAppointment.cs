@@ -16,6 +16,8 @@ namespace OWIPlguin.Ribbons
     using Managers = OWIPlguin.Managers;
     using Microsoft.TeamFoundation.WorkItemTracking.Common;
     using RibbonGroup = Microsoft.Office.Tools.Ribbon.RibbonGroup;
+    using TeamProjectLink = global::Outlook.WorkItems.Extension.Managers.TeamProjectManager.TeamProjectLink;
+    using TeamProjectLinksManager = global::Outlook.WorkItems.Extension.Managers.TeamProjectManager.TeamProjectLinksManager;
 
     public class OWIRibbonAppointment : OfficeRibbon
     {
@@ -294,7 +296,7 @@ namespace OWIPlguin.Ribbons
                     // always enabled unless an earlier call throws.
                     if (!isHandled)
                     {
-                        OWIPlguin.Managers.FavoriteTeamProject tp = OWIPlguin.Managers.FavoritesTeamProjectManager.GetDefaultTeamProject();
+                        global::Outlook.WorkItems.Extension.Managers.FavoriteTeamProject tp = global::Outlook.WorkItems.Extension.Managers.FavoritesTeamProjectManager.GetDefaultTeamProject();
                         m_WorkItemStore = new WorkItemStore(new TeamFoundationServer(tp.TeamServerName));
                         m_projectName = tp.TeamProjectName;
                         splitButton1.Label = tp.TeamProjectName;
@@ -394,7 +396,7 @@ namespace OWIPlguin.Ribbons
             {
                 // Uses the store and project fields. This button is enabled only after those
                 // fields are set.
-                using (Renlavio.Outlook.WorkItems.Extension.UploadAttachmentsForm uploadAttachments = new Renlavio.Outlook.WorkItems.Extension.UploadAttachmentsForm(m_WorkItemStore, m_projectName, appointmentItem.Attachments))
+                using (OWIPlguin.Forms.UploadAttachmentsForm uploadAttachments = new OWIPlguin.Forms.UploadAttachmentsForm(m_WorkItemStore, m_projectName, appointmentItem.Attachments))
                 {
                     uploadAttachments.ShowDialog();
                 }
@@ -493,7 +495,7 @@ namespace OWIPlguin.Ribbons
                     workItem.Fields["Start Date"].Value = appointmentItem.Start;
                     workItem.Fields["Finish Date"].Value = appointmentItem.End;
 
-                    using (Renlavio.Outlook.WorkItems.Extension.WIViewerForm viewer = new Renlavio.Outlook.WorkItems.Extension.WIViewerForm(m_WorkItemStore, workItem, true))
+                    using (OWIPlguin.Forms.WIViewerForm viewer = new OWIPlguin.Forms.WIViewerForm(m_WorkItemStore, workItem, true))
                     {
                         if (viewer.ShowDialog() == DialogResult.OK)
                         {
@@ -528,7 +530,7 @@ namespace OWIPlguin.Ribbons
             AppointmentItem appointmentItem = ((Outlook.Inspector)this.Context).CurrentItem as AppointmentItem;
             if (appointmentItem != null)
             {
-                using (Renlavio.Outlook.WorkItems.Extension.SelectWorkItemForm selectWorkItem = new Renlavio.Outlook.WorkItems.Extension.SelectWorkItemForm(m_WorkItemStore, m_projectName, appointmentItem.Subject))
+                using (OWIPlguin.Forms.SelectWorkItemForm selectWorkItem = new OWIPlguin.Forms.SelectWorkItemForm(m_WorkItemStore, m_projectName, appointmentItem.Subject))
                 {
                     if (selectWorkItem.ShowDialog() == DialogResult.OK)
                     {

@@ -14,6 +14,8 @@ namespace OWIPlguin.Ribbons
     using System.Windows.Forms;
     using Renlavio.Outlook.WorkItems.Extension;
     using OWIPlguin.Managers;
+    using global::Outlook.WorkItems.Extension.Managers;
+    using TeamProjectLinksManager = global::Outlook.WorkItems.Extension.Managers.TeamProjectManager.TeamProjectLinksManager;
 
     public partial class OWIRibbonTask
     {

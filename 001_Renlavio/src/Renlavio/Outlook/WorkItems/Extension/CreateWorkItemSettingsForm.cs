@@ -2,6 +2,9 @@ using System;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.TeamFoundation.WorkItemTracking.Client;
+using Outlook.WorkItems.Extension.Addin.Forms;
+using Outlook.WorkItems.Extension.Managers.TeamProjectManager;
+using FormatMail = OWIPlguin.FormatMail;
 
 
 namespace Renlavio.Outlook.WorkItems.Extension

@@ -1,6 +1,9 @@
 using System;
 using System.Windows.Forms;
 using Microsoft.TeamFoundation.WorkItemTracking.Client;
+using Outlook.WorkItems.Extension.Addin.Forms;
+using Outlook.WorkItems.Extension.Managers.TeamProjectManager;
+using FormatMail = OWIPlguin.FormatMail;
 using Microsoft.Office.Interop.Outlook;
 
 namespace Renlavio.Outlook.WorkItems.Extension

@@ -12,6 +12,8 @@ using OWIPlguin.Forms;
 using System.Threading;
 using System.Xml.Linq;
 using OWIPlguin;
+using TeamProjectLink = Outlook.WorkItems.Extension.Managers.TeamProjectManager.TeamProjectLink;
+using TeamProjectLinksManager = Outlook.WorkItems.Extension.Managers.TeamProjectManager.TeamProjectLinksManager;
 
 namespace Renlavio.Outlook.WorkItems.Extension
 {
@@ -85,7 +87,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
 
                     if (!hasProject)
                     {
-                        OWIPlguin.Managers.FavoriteTeamProject favoriteProject = OWIPlguin.Managers.FavoritesTeamProjectManager.GetDefaultTeamProject();
+                        global::Outlook.WorkItems.Extension.Managers.FavoriteTeamProject favoriteProject = global::Outlook.WorkItems.Extension.Managers.FavoritesTeamProjectManager.GetDefaultTeamProject();
                         m_WorkItemStore = new WorkItemStore(new TeamFoundationServer(favoriteProject.TeamServerName));
                         m_projectName = favoriteProject.TeamProjectName;
                         splitButton1.Label = favoriteProject.TeamProjectName;
