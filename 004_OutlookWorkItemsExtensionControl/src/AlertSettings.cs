@@ -149,6 +149,11 @@ namespace Outlook.WorkItems.Extension.Controls
             upperCaseProjectName            = m_projectName.ToUpperInvariant();
             GetUpperToLowerTranslationStrings(m_projectName, out upperCaseLetters, out lowerCaseLetters);
 
+            // Read before the rows are added, as adding a row may already raise CellValueChanged. The
+            // empty-string fallback means a missing mail attribute leaves newly checked rows with no
+            // address, which then shows the validation error.
+            m_defaultEmailAddress       = collectionNode.AuthorizedIdentity.GetAttribute(IdentityAttributeTags.MailAddress, string.Empty);
+
             // ===============================================================
             // Load hardcoded alert types ... must be in this order
             // ===============================================================
@@ -191,10 +196,6 @@ namespace Outlook.WorkItems.Extension.Controls
             // Loading does not count as a change, so pressing OK without any edits makes no server
             // calls.
             m_dirty                     = false;
-            // Read after the rows are added. The empty-string fallback means a missing mail
-            // attribute leaves newly checked rows with no address, which then shows the validation
-            // error.
-            m_defaultEmailAddress       = collectionNode.AuthorizedIdentity.GetAttribute(IdentityAttributeTags.MailAddress, string.Empty);
         }
 
         private void LoadRow(AlertManager.SubscriptionEntry subEntry)
