@@ -19,7 +19,7 @@ namespace Outlook.WorkItems.Extension.Tests
 
         static Sandbox()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(root, "appdata"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(root, "appdata")).FullName);
         }
 
         public static string AppData
