@@ -169,7 +169,7 @@ namespace OWIPlguin.Ribbons
                             task.ItemProperties.Add("TeamServer", Outlook.OlUserPropertyType.olText, false, Type.Missing);
                             teamServer = task.ItemProperties["TeamServer"];
                         }
-                        teamServer.Value = dlg.ServerName;
+                        teamServer.Value = dlg.ServerUri;
 
                         // The task is saved before the type list is rebuilt, so the chosen project
                         // persists even if loading the types throws.
