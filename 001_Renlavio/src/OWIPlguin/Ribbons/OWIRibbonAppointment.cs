@@ -438,7 +438,7 @@ namespace OWIPlguin.Ribbons
                             appointmentItem.ItemProperties.Add("TeamServer", Outlook.OlUserPropertyType.olText, false);
                             teamServer = appointmentItem.ItemProperties["TeamServer"];
                         }
-                        teamServer.Value = selectTP.ServerName;
+                        teamServer.Value = selectTP.ServerUri;
 
                         // Saved before the types are rebuilt, so the link persists even if
                         // InitWorkItemTypes throws afterwards.
