@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using OWIPlguin.Managers;
 
 namespace Outlook.WorkItems.Extension.Addin.Forms
 {
@@ -45,19 +46,14 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
             WssDocumentsToDownload[(string)node.Tag] = node.Text;
         }
 
-        private void AddDocuments(TreeNodeCollection nodes)
+        /// <summary>
+        /// A ticked document node. Levels: server, project, "Documents", library, then folders and documents.
+        /// </summary>
+        private static bool IsCheckedDocument(TreeNode node)
         {
-            foreach (TreeNode node in nodes)
-            {
-                // Levels: server, project, "Documents", library, then folders and documents.
-                Uri url;
-                if (node.Level >= 4 && node.Checked && node.Nodes.Count == 0 && Uri.TryCreate(node.Tag as string, UriKind.Absolute, out url)
-                    && !(url.IsFile && Directory.Exists(url.LocalPath)))
-                {
-                    AddDocument(node);
-                }
-                AddDocuments(node.Nodes);
-            }
+            Uri url;
+            return node.Level >= 4 && node.Checked && node.Nodes.Count == 0 && Uri.TryCreate(node.Tag as string, UriKind.Absolute, out url)
+                && !(url.IsFile && Directory.Exists(url.LocalPath));
         }
 
         private void btnOk_Click(object sender, EventArgs e)
@@ -65,7 +61,10 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
             try
             {
                 WssDocumentsToDownload.Clear();
-                AddDocuments(teamTreeView.treeView1.Nodes);
+                foreach (TreeNode node in teamTreeView.treeView1.Nodes.FindNodes(IsCheckedDocument))
+                {
+                    AddDocument(node);
+                }
                 DialogResult = DialogResult.OK;
                 Close();
             }

@@ -38,7 +38,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamPortal
                 // The site is the nearest folder above the file whose list service has a library holding the file.
                 for (Uri site = new Uri(fileUri, "."); site.AbsolutePath != "/"; site = new Uri(site, ".."))
                 {
-                    lists.Url = new Uri(site, "_vti_bin/Lists.asmx").AbsoluteUri;
+                    lists.Url = UriUtility.Combine(site, "_vti_bin/Lists.asmx", false).AbsoluteUri;
                     XmlNode collection;
                     try
                     {
