@@ -35,11 +35,11 @@ namespace Outlook.WorkItems.Extension.Tests
             return mail;
         }
 
-        /// <summary>Opens the mail and waits until the ribbon has its project.</summary>
+        /// <summary>Opens the mail and waits until the ribbon has its project and its types.</summary>
         private static T Ready<T>(AddInSession outlook, MailItem mail) where T : OfficeRibbon
         {
             T ribbon = outlook.Open<T>(mail);
-            Dialogs.Until(() => ribbon.FindControl("btnAttachWI").Enabled);
+            Dialogs.Until(() => ribbon.FindControl("btnAttachWI").Enabled && !(ribbon.FindControl("btnCreateWI") is RibbonDropDown create && create.Items.Count < 2));
             return ribbon;
         }
 
