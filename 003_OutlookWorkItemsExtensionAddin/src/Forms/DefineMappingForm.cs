@@ -14,7 +14,6 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
     internal partial class DefineMappingForm : Form
     {
         private WorkItemType m_type;
-        private bool m_requireField;
 
         /// <summary>
         /// The mapping given, replaced on OK by the rows that name an item field or a value.
@@ -22,7 +21,7 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
         public WorkItemMapping Mapping { get; private set; }
 
         /// <summary>
-        /// Maps the fields of a mail; OK needs at least one mapped row.
+        /// Maps the fields of a mail.
         /// </summary>
         public DefineMappingForm(WorkItemType type, Outlook.Application app, WorkItemMapping mapping)
             : this(type, app, mapping, true, true)
@@ -30,12 +29,11 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
         }
 
         /// <param name="mailFields">true: lists the fields of a mail; false: those of the item open in the active inspector.</param>
-        /// <param name="requireField">true: OK needs at least one mapped row.</param>
+        /// <param name="requireField">not read here: the link dialogs refuse an empty mapping on their own OK.</param>
         public DefineMappingForm(WorkItemType type, Outlook.Application app, WorkItemMapping mapping, bool mailFields, bool requireField)
         {
             InitializeComponent();
             m_type = type;
-            m_requireField = requireField;
             Mapping = mapping;
             Text += " - " + type.Name;
 
@@ -73,11 +71,6 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
                 {
                     fields.Add(new MappingField() { WIFieldName = (string)row.Cells[0].Value, MessageFieldName = itemField, StaticValue = value });
                 }
-            }
-            if (m_requireField && fields.Count == 0)
-            {
-                MessageBox.Show("You must define mapping");
-                return;
             }
             Mapping = new WorkItemMapping() { WorkItemType = m_type.Name, MappingFields = fields };
             DialogResult = DialogResult.OK;
