@@ -85,14 +85,14 @@ namespace OutlookHost
             }
         }
 
-        /// <summary>Runs a ribbon control on the item as edited, then shows the item and ribbons as the control left them.</summary>
+        /// <summary>Runs a ribbon control on the item as edited, reporting its errors, then shows the item and ribbons as the control left them.</summary>
         private void Run(Action action)
         {
             SaveEdits();
             busy++;
             try
             {
-                action();
+                Program.Report(action);
             }
             finally
             {

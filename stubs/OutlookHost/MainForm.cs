@@ -77,7 +77,7 @@ namespace OutlookHost
             Load += (s, e) => split.SplitterDistance = 220;
         }
 
-        /// <summary>Mirrors command bar controls as menu items: popups as sub-menus, buttons run by Execute.</summary>
+        /// <summary>Mirrors command bar controls as menu items: popups as sub-menus, buttons run by Execute, their errors reported.</summary>
         private static void AddControls(ToolStripItemCollection items, CommandBarControls controls)
         {
             foreach (CommandBarControl control in controls.ToArray())
@@ -89,7 +89,7 @@ namespace OutlookHost
                 }
                 else
                 {
-                    item.Click += (s, e) => ((CommandBarButton)control).Execute();
+                    item.Click += (s, e) => Program.Report(((CommandBarButton)control).Execute);
                 }
                 items.Add(item);
             }

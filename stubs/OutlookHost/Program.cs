@@ -1,5 +1,6 @@
 // Stands in for Outlook itself: loads an add-in assembly, starts its entry class over the mailbox named by
-// OWI_MAILBOX_DIR, shows the explorer window and stops the add-in when that window closes.
+// OWI_MAILBOX_DIR, shows the explorer window and stops the add-in when that window closes. What the add-in
+// throws into it is shown in a message box and the program goes on, as Outlook does.
 // Usage: OutlookHost.exe <add-in assembly path> [entry class full name]
 using System;
 using System.IO;
@@ -28,10 +29,24 @@ namespace OutlookHost
                 : assembly.GetTypes().FirstOrDefault(t => t.IsDefined(typeof(StartupObjectAttribute), false))
                     ?? assembly.GetType("Renlavio.Outlook.WorkItems.Extension.ThisAddIn", true);
             Outlook.Application application = new Outlook.Application();
-            OutlookAddIn addIn = OutlookAddIn.Start(entry, application);
+            OutlookAddIn addIn = null;
+            Report(() => addIn = OutlookAddIn.Start(entry, application));
             Application.Run(new MainForm(application));
-            addIn.Stop();
+            addIn?.Stop();
             return 0;
+        }
+
+        /// <summary>Runs a call into the add-in: what it throws is shown to the user, and the host goes on.</summary>
+        internal static void Report(Action call)
+        {
+            try
+            {
+                call();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Outlook", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
     }
 }
