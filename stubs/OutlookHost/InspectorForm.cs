@@ -90,16 +90,10 @@ namespace OutlookHost
         {
             SaveEdits();
             busy++;
-            try
-            {
-                Program.Report(action);
-            }
-            finally
-            {
-                busy--;
-                ShowItem();
-                RibbonChanged(null, EventArgs.Empty);
-            }
+            Program.Report(action);
+            busy--;
+            ShowItem();
+            RibbonChanged(null, EventArgs.Empty);
         }
 
         /// <summary>Ribbon changes may come from any thread: one re-render is queued on the window's thread.</summary>
