@@ -40,9 +40,7 @@ namespace Outlook.WorkItems.Extension.Tests
         /// <summary>Opens the item and returns its ribbon of the given class, once its Load work is done.</summary>
         public T Open<T>(object item) where T : OfficeRibbon
         {
-            T ribbon = App.Inspectors.Add(item).Ribbons.OfType<T>().Single();
-            Thread.Sleep(300);
-            return ribbon;
+            return App.Inspectors.Add(item).Ribbons.OfType<T>().Single();
         }
 
         public void Dispose()

@@ -44,9 +44,8 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
             this.btnAttachWI.Enabled = false;
             this.btnCreateWI.Enabled = false;
             this.btnSendAttachments.Enabled = false;
-            // Connecting to the server is slow, so project lookup runs on a pool thread; the three
-            // buttons stay disabled until it succeeds.
-            System.Threading.ThreadPool.QueueUserWorkItem(new WaitCallback(this.InitSelectedProject));
+            // The three buttons stay disabled until the project lookup succeeds.
+            this.InitSelectedProject(null);
             AppointmentItem item = ((Inspector)this.Context).CurrentItem as AppointmentItem;
             if (item != null)
             {

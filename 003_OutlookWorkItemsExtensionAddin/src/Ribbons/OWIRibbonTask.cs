@@ -37,10 +37,8 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
             btnCreateWI.Enabled = false;
             btnSendAttachments.Enabled = false;
 
-            // Project resolution contacts the server, so it runs on a pool thread to keep the
-            // inspector from blocking while it opens; the buttons stay disabled until a project
-            // has been resolved.
-            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(InitSelectedProject));
+            // The buttons stay disabled until a project has been resolved.
+            InitSelectedProject(null);
         }
 
         private void InitSelectedProject(object state)

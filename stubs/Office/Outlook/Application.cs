@@ -311,11 +311,13 @@ namespace Microsoft.Office.Interop.Outlook
     public class Inspector
     {
         private readonly Application application;
+        private readonly System.Threading.Thread thread = System.Threading.Thread.CurrentThread;
+        private readonly object currentItem;
 
         internal Inspector(Application application, object item)
         {
             this.application = application;
-            CurrentItem = item;
+            currentItem = item;
             MailItem mail = item as MailItem;
             string kind = item is AppointmentItem ? "Microsoft.Outlook.Appointment" : item is TaskItem ? "Microsoft.Outlook.Task"
                 : mail != null && mail.Sent ? "Microsoft.Outlook.Mail.Read" : "Microsoft.Outlook.Mail.Compose";
@@ -340,7 +342,9 @@ namespace Microsoft.Office.Interop.Outlook
             OfficeRibbon.Open.AddRange(ribbons);
         }
 
-        public object CurrentItem { get; }
+        /// <summary>Outlook refuses object model calls from any thread but its own.</summary>
+        public object CurrentItem => System.Threading.Thread.CurrentThread == thread ? currentItem
+            : throw new COMException("The Outlook object model was called from a thread other than Outlook's.");
 
         public IList<OfficeRibbon> Ribbons { get; }
 

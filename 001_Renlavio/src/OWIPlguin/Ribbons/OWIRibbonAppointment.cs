@@ -223,10 +223,9 @@ namespace OWIPlguin.Ribbons
             btnCreateWI.Enabled = false;
             btnSendAttachments.Enabled = false;
 
-            // The project lookup may contact the team server, so it is queued on the thread pool.
             // The three buttons are disabled first and stay disabled until InitSelectedProject
             // enables them.
-            ThreadPool.QueueUserWorkItem(new WaitCallback(InitSelectedProject));
+            InitSelectedProject(null);
 
             btnOpenAttachedWI.Enabled = false;
 
@@ -247,8 +246,8 @@ namespace OWIPlguin.Ribbons
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread, queued from the Load handler, so the ribbon appears before
-        /// any server connection is made. The first source that yields a project wins: the item's
+        /// Runs from the Load handler, on the inspector's thread. The first source that yields a
+        /// project wins: the item's
         /// own TeamProject/TeamServer properties, then a link stored for the parent folder, then
         /// the default favourite. Any exception is swallowed, which leaves the buttons disabled and
         /// the label at "No project selected".

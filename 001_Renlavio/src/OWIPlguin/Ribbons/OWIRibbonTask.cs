@@ -33,9 +33,7 @@ namespace OWIPlguin.Ribbons
             this.btnAttachWI.Enabled = false;
             this.btnCreateWI.Enabled = false;
             this.btnSendAttachments.Enabled = false;
-            // Connecting to the server happens off the ribbon load so the inspector opens without
-            // waiting on the network.
-            System.Threading.ThreadPool.QueueUserWorkItem(InitSelectedProject);
+            InitSelectedProject(null);
 
             this.btnOpenAttachedWI.Enabled = false;
 
@@ -56,7 +54,7 @@ namespace OWIPlguin.Ribbons
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread queued from Load, so the buttons stay disabled until the
+        /// Runs from Load, on the inspector's thread, so the buttons stay disabled until the
         /// store connects; every exception is swallowed and leaves them disabled.
         /// </summary>
         private void InitSelectedProject(object state)

@@ -35,7 +35,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
             btnAttachWI.Enabled = false;
             btnCreateWI.Enabled = false;
             btnSendAttachments.Enabled = false;
-            ThreadPool.QueueUserWorkItem(new WaitCallback(InitSelectedProject));
+            InitSelectedProject(null);
 
             btnOpenAttachedWI.Enabled = false;   
             Outlook.MailItem mailItem = ((Outlook.Inspector)Context).CurrentItem as Outlook.MailItem;
