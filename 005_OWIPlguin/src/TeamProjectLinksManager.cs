@@ -85,6 +85,8 @@ namespace OWIPlguin
 			// The indexer replaces any existing entry, so relinking a folder never throws, unlike
 			// the load at startup.
 			teamProjectLinks[link.FolderEntryID] = link;
+			// The folder's cached store may be for another server; the next use opens the linked one.
+			workItemsStores.Remove(entryId);
 
 			XDocument doc = null;
 			
@@ -152,8 +154,7 @@ namespace OWIPlguin
 			
 			TeamProjectLink link = teamProjectLinks[entryId];
 			
-			// One store is cached per folder and reused, even if the link is later changed to
-			// another server.
+			// One store is cached per folder and reused until the folder is linked again.
 			if(!workItemsStores.ContainsKey(entryId))
 				workItemsStores.Add(entryId, new WorkItemStore(link.TeamServerName));
 			
