@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.TeamFoundation.Build.Client;
@@ -82,6 +83,31 @@ namespace Outlook.WorkItems.Extension.Tests
         }
 
         [Fact]
+        public void OlderLinksManagerOpensTheServerAFolderIsRelinkedTo()
+        {
+            Sandbox.NewServer();
+            Type manager = typeof(Renlavio.Outlook.WorkItems.Extension.ThisAddIn).Assembly.GetType("OWIPlguin.TeamProjectLinksManager");
+            Func<string, object[], object> call = (name, args) => manager.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+            call("AddTeamProjectLink", new object[] { "Links/C", "Links", "team.example", "Sample" });
+            try
+            {
+                Assert.Equal("team.example", ((WorkItemStore)call("GetWorkItemStore", new object[] { "Links/C" })).TeamProjectCollection.Name);
+                // The team project moves to another server.
+                string other = Sandbox.NewServer();
+                XDocument doc = XDocument.Load(Path.Combine(other, "server.xml"));
+                doc.Root.SetAttributeValue("name", "other.example");
+                doc.Root.SetAttributeValue("uri", "http://other.example:8080/tfs");
+                doc.Save(Path.Combine(other, "server.xml"));
+                call("AddTeamProjectLink", new object[] { "Links/C", "Links", "other.example", "Sample" });
+                Assert.Equal("other.example", ((WorkItemStore)call("GetWorkItemStore", new object[] { "Links/C" })).TeamProjectCollection.Name);
+            }
+            finally
+            {
+                call("RemoveProjectLink", new object[] { "Links/C" });
+            }
+        }
+
+        [Fact]
         public void MailsOfOneConversationMakeOneWorkItem()
         {
             Sandbox.NewServer();
@@ -108,6 +134,12 @@ namespace Outlook.WorkItems.Extension.Tests
                 Assert.Equal("RE: Customer import fails on large files", store.GetWorkItem(5).Title);
                 Assert.Equal("5", reply.ItemProperties["RelatedWIIds"].Value.ToString());
                 Assert.Equal(5, store.Query("SELECT [System.Id] FROM WorkItems").Count);
+
+                // A new conversation mapped to a type the project lacks fails with that cause.
+                CreateWIAction epic = NewCreateAction(true);
+                epic.Mapping.WorkItemType = "Epic";
+                var other = (MailItem)((MailItem)inbox.Items[1]).Move(projects);
+                Assert.Equal("Epic", Assert.Throws<KeyNotFoundException>(() => epic.DoAction(other)).Message);
             }
             finally
             {
@@ -148,7 +180,7 @@ namespace Outlook.WorkItems.Extension.Tests
         [Fact]
         public void BuildCalendarGetsEachBuildOnceAndTheSchedule()
         {
-            Sandbox.NewServer();
+            string server = Sandbox.NewServer();
             Application app = Sandbox.NewMailbox();
             MAPIFolder calendar = Sandbox.Folder(app, "Calendar");
             var sync = new SynchronizeBuildAction();
@@ -174,6 +206,17 @@ namespace Outlook.WorkItems.Extension.Tests
             Assert.Equal(OlDaysOfWeek.olMonday | OlDaysOfWeek.olWednesday | OlDaysOfWeek.olFriday, pattern.DayOfWeekMask);
             Assert.Equal(OlRecurrenceType.olRecursWeekly, pattern.RecurrenceType);
             Assert.Equal(new TimeSpan(2, 0, 0), pattern.StartTime.TimeOfDay);
+
+            // A build still running has no finish time yet.
+            XDocument doc = XDocument.Load(Path.Combine(server, "server.xml"));
+            doc.Descendants("BuildDefinition").First().Add(XElement.Parse("<Build id=\"3\" number=\"Nightly_20240112.1\" status=\"InProgress\" start=\"2024-01-12T02:00:00\" "
+                + "finish=\"0001-01-01T00:00:00\" drop=\"\" lastChangedBy=\"TEAM\\sample.user\" lastChangedOn=\"2024-01-12T02:00:00\" />"));
+            doc.Save(Path.Combine(server, "server.xml"));
+            link.SynchronizeBuildAction.CategoryByStatus.Add(BuildStatus.InProgress, "Yellow");
+            link.SynchronizeBuildAction.DoAction(calendar);
+            AppointmentItem running = calendar.Items.Cast<AppointmentItem>().Single(i => i.Subject == "Nightly - InProgress");
+            Assert.Equal(new DateTime(2024, 1, 12, 2, 0, 0), running.Start);
+            Assert.True(running.End >= running.Start);
 
             TeamBuildLinksManager.RemoveProjectLink(calendar.EntryID);
             Reload(typeof(TeamBuildLinksManager));
@@ -234,6 +277,16 @@ namespace Outlook.WorkItems.Extension.Tests
             Assert.Equal("BuildCompletionEvent2", Subscriptions().Single().EventType);
 
             new SubscriptionEntry("A build completes", "BuildCompletionEvent2", "TeamProject = 'Sample'", "Sample", "team.example").UpdateSubscriptionInBis(false, "", DeliveryType.EmailHtml);
+            Assert.Empty(Subscriptions());
+
+            // One entry subscribes, changes its address twice and unsubscribes.
+            entry = new SubscriptionEntry("A build completes", "BuildCompletionEvent", "TeamProject = 'Sample'", "Sample", "team.example");
+            entry.UpdateSubscriptionInBis(true, "dev@team.example", DeliveryType.EmailHtml);
+            Assert.Equal("dev@team.example", entry.Addresses);
+            entry.UpdateSubscriptionInBis(true, "qa@team.example", DeliveryType.EmailHtml);
+            entry.UpdateSubscriptionInBis(true, "dev@team.example", DeliveryType.EmailPlaintext);
+            Assert.Equal("dev@team.example", Subscriptions().Single().DeliveryPreference.Address);
+            entry.UpdateSubscriptionInBis(false, "", DeliveryType.EmailHtml);
             Assert.Empty(Subscriptions());
         }
 

@@ -44,9 +44,10 @@ namespace Outlook.WorkItems.Extension.Managers
                         WssAlternativeAddress = elt.Attribute("wssAlternativeAddress").Value
                     };
                     var attributes = elt.Attributes("teamServerUri");
-                    // Entries written before teamServerUri was stored get the URI looked up from
-                    // the server; if that fails the URI stays null and the entry is still kept.
-                    if (attributes != null && attributes.Count() == 1)
+                    // Entries written before teamServerUri was stored, or saved with an empty one
+                    // after a failed lookup, get the URI looked up from the server; if that fails
+                    // the URI stays empty and the entry is still kept.
+                    if (attributes != null && attributes.Count() == 1 && attributes.First().Value != "")
                         ftp.TeamServerUri = attributes.ToList()[0].Value;
                     else
                     {

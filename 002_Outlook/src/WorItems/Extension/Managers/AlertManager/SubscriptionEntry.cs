@@ -136,6 +136,7 @@ namespace Outlook.WorItems.Extension.Managers.AlertManager
             // we need update
             var needSubscribe = subscribed && !this.m_isSubscribed;
             var needUnubscribe = !subscribed && this.m_isSubscribed;
+            var oldSubscription = this.m_subscription;
 
             // A different address, delivery type or event type is handled as a replacement:
             // subscribe anew, then remove the old one. A subscription found under an old event
@@ -158,15 +159,16 @@ namespace Outlook.WorItems.Extension.Managers.AlertManager
 
                 var alertName = this.GetSubscriptionName(this.m_eventName);
 
-                this.m_eventService.SubscribeEvent(this.m_eventName, this.m_filterExpression, delivery, alertName);
+                var subscriptionId = this.m_eventService.SubscribeEvent(this.m_eventName, this.m_filterExpression, delivery, alertName);
+                this.m_subscription = Array.Find(this.m_eventService.GetEventSubscriptions(this.m_userId, alertName), s => s.ID == subscriptionId);
                 this.m_isSubscribed = true;
             }
 
             if (needUnubscribe)
             {
-                // The ID comes from the subscription loaded in Initialize, because m_subscription
-                // is not reassigned in this method.
-                this.m_eventService.UnsubscribeEvent(this.m_subscription.ID);
+                // The ID comes from the subscription held before this call; after a replacement
+                // m_subscription already holds the new one.
+                this.m_eventService.UnsubscribeEvent(oldSubscription.ID);
 
                 // In a replacement the new subscription remains, so the state stays subscribed.
                 if (!needSubscribe)

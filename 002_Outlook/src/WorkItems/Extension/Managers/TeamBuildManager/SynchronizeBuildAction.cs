@@ -129,7 +129,8 @@ namespace Outlook.WorkItems.Extension.Managers.TeamBuildManager
                     //Create a new appointment item
                     Outlook.AppointmentItem appt = folder.Items.Add(Outlook.OlItemType.olAppointmentItem) as Outlook.AppointmentItem;
                     appt.Start = detail.StartTime;
-                    appt.End = detail.FinishTime;
+                    // A build not finished yet has no finish time, so its appointment ends at its start.
+                    appt.End = detail.FinishTime < detail.StartTime ? detail.StartTime : detail.FinishTime;
                     appt.Subject = detail.BuildDefinition.Name + " - " + detail.Status;
                     appt.ReminderSet = false;
 

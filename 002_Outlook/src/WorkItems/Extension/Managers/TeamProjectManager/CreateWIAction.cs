@@ -133,15 +133,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
                     }
                     else
                     {
-                        // Any exception while resolving the project or the work item type is
-                        // swallowed, and wi stays null.
-                        try
-                        {
-                            wi = new WorkItem(store.Projects[link.TeamProjectName].WorkItemTypes[Mapping.WorkItemType]);
-                        }
-                        catch
-                        {
-                        }
+                        wi = new WorkItem(store.Projects[link.TeamProjectName].WorkItemTypes[Mapping.WorkItemType]);
                     }
                 }
                 else
@@ -162,6 +154,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
                             String temp = Path.GetTempFileName();
                             item.SaveAs(temp, OlSaveAsType.olTXT);
                             wi.Fields[mapping.WIFieldName].Value = File.ReadAllText(temp);
+                            File.Delete(temp);
                         }
                         else if ((mapping.MessageFieldName == "HTMLBody") && (wi.Type.FieldDefinitions[mapping.WIFieldName].FieldType == FieldType.History))
                             wi.Fields[mapping.WIFieldName].Value = item.HTMLBody;
@@ -174,6 +167,8 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
                     }
                 }
 
+                // The copies written to the temp folder for the work item are deleted once it is saved.
+                var tempFiles = new System.Collections.Generic.List<String>();
                 if (this.AddMessageToAttachmentWI)
                 {
                     String subject = item.Subject;
@@ -208,6 +203,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
                     String targetFile = Path.GetTempPath() + @"\" + subject;
 
                     item.SaveAs(targetFile, type);
+                    tempFiles.Add(targetFile);
                     wi.Attachments.Add(new Microsoft.TeamFoundation.WorkItemTracking.Client.Attachment(targetFile));
                 }
 
@@ -227,6 +223,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
                             if (!String.Equals(Path.GetDirectoryName(targetFile), dir.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
                                 continue;
                             attachment.SaveAsFile(targetFile);
+                            tempFiles.Add(targetFile);
                             wi.Attachments.Add(new Microsoft.TeamFoundation.WorkItemTracking.Client.Attachment(targetFile));
                         }
                     }
@@ -235,6 +232,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
                 // The work item is saved before its Id is read, because a new work item has no
                 // server id until it is saved.
                 wi.Save();
+                tempFiles.ForEach(File.Delete);
                 // Storing the id on the mail lets later mails in the same conversation find this
                 // work item through the search above.
                 ItemProperty relatedWiIds = item.ItemProperties["RelatedWIIds"];

@@ -96,6 +96,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
                         string destFullPath = webSiteContentURL + destFolder.Substring(destFolder.IndexOf('/', 7), destFolder.Length - destFolder.IndexOf('/', 7));
                         destFullPath = destFullPath + "/" + att.FileName;
                         DocLibHelper.Upload(destFullPath, File.ReadAllBytes(tmpFilePath), metadata);
+                        File.Delete(tmpFilePath);
                     }
                 }
             }      
