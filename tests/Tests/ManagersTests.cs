@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Linq;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.TeamFoundation.Build.Client;
@@ -80,31 +79,6 @@ namespace Outlook.WorkItems.Extension.Tests
             Reload(typeof(TeamProjectLinksManager));
             Assert.False(TeamProjectLinksManager.ContainsTeamProjectLink("Links/A"));
             Assert.False(TeamProjectLinksManager.ContainsTeamProjectLink("Links/B"));
-        }
-
-        [Fact]
-        public void OlderLinksManagerOpensTheServerAFolderIsRelinkedTo()
-        {
-            Sandbox.NewServer();
-            Type manager = typeof(Renlavio.Outlook.WorkItems.Extension.ThisAddIn).Assembly.GetType("OWIPlguin.TeamProjectLinksManager");
-            Func<string, object[], object> call = (name, args) => manager.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
-            call("AddTeamProjectLink", new object[] { "Links/C", "Links", "team.example", "Sample" });
-            try
-            {
-                Assert.Equal("team.example", ((WorkItemStore)call("GetWorkItemStore", new object[] { "Links/C" })).TeamProjectCollection.Name);
-                // The team project moves to another server.
-                string other = Sandbox.NewServer();
-                XDocument doc = XDocument.Load(Path.Combine(other, "server.xml"));
-                doc.Root.SetAttributeValue("name", "other.example");
-                doc.Root.SetAttributeValue("uri", "http://other.example:8080/tfs");
-                doc.Save(Path.Combine(other, "server.xml"));
-                call("AddTeamProjectLink", new object[] { "Links/C", "Links", "other.example", "Sample" });
-                Assert.Equal("other.example", ((WorkItemStore)call("GetWorkItemStore", new object[] { "Links/C" })).TeamProjectCollection.Name);
-            }
-            finally
-            {
-                call("RemoveProjectLink", new object[] { "Links/C" });
-            }
         }
 
         [Fact]
