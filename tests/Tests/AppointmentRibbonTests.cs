@@ -188,13 +188,26 @@ namespace Outlook.WorkItems.Extension.Tests
                     rows["Finish Date"].Cells[2].Value = "2024-03-15";
                     mapping.Press("btnOk");
                 }, viewer => viewer.Press("btnOk"));
-                Create(outlook.Open<AddinRibbon>(item), "Task");
+                var ribbon = outlook.Open<AddinRibbon>(item);
+                Create(ribbon, "Task");
 
                 WorkItem created = WorkItem(5);
                 Assert.Equal("Sprint planning", created.Title);
                 Assert.Equal(item.Start, created.Fields["Start Date"].Value);
                 Assert.Equal(new DateTime(2024, 3, 15), created.Fields["Finish Date"].Value);
                 Assert.Equal("5;", Appointment(outlook).ItemProperties["RelatedWIIds"].Value);
+
+                // With a task opened since, the mapping lists the task's fields: one the appointment lacks counts as empty.
+                outlook.App.Inspectors.Add(outlook.Folder("Tasks").Items[1]);
+                Dialogs.Answer(mapping =>
+                {
+                    var row = mapping.Find<DataGridView>("gridMapping").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Finish Date");
+                    row.Cells[1].Value = "DueDate";
+                    row.Cells[2].Value = "2024-03-15";
+                    mapping.Press("btnOk");
+                }, viewer => viewer.Press("btnOk"));
+                Create(ribbon, "Task");
+                Assert.Equal(new DateTime(2024, 3, 15), WorkItem(6).Fields["Finish Date"].Value);
             }
         }
 

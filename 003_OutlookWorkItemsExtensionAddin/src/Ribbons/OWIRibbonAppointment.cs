@@ -277,11 +277,12 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                     {
                         if (form.ShowDialog() == DialogResult.OK)
                         {
-                            // A mapped appointment field wins over a static value; a field with
-                            // neither is left at the work item's default.
+                            // A mapped appointment field wins over a static value; a mapped field
+                            // the appointment lacks counts as empty. A field with neither is left
+                            // at the work item's default.
                             foreach (MappingField field in form.Mapping.MappingFields)
                             {
-                                if (!string.IsNullOrEmpty(field.MessageFieldName) && (context.ItemProperties[field.MessageFieldName].Value != null))
+                                if (!string.IsNullOrEmpty(field.MessageFieldName) && (context.ItemProperties[field.MessageFieldName] != null) && (context.ItemProperties[field.MessageFieldName].Value != null))
                                 {
                                     workItem.Fields[field.WIFieldName].Value = context.ItemProperties[field.MessageFieldName].Value;
                                 }

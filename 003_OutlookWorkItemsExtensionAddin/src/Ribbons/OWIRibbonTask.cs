@@ -220,9 +220,9 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                             foreach (MappingField mf in docForm.Mapping.MappingFields)
                             {
                                 // A value from the task field takes precedence over the static
-                                // value. When the field is empty and no static value is given, the
-                                // work item keeps the type's default for that field.
-                                if (!string.IsNullOrEmpty(mf.MessageFieldName) && item.ItemProperties[mf.MessageFieldName].Value != null)
+                                // value. When the task lacks the field or it is empty and no static
+                                // value is given, the work item keeps the type's default for that field.
+                                if (!string.IsNullOrEmpty(mf.MessageFieldName) && item.ItemProperties[mf.MessageFieldName] != null && item.ItemProperties[mf.MessageFieldName].Value != null)
                                 {
                                     createdWorkItem.Fields[mf.WIFieldName].Value = item.ItemProperties[mf.MessageFieldName].Value;
                                 }
