@@ -146,14 +146,16 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                             string filename = path.Substring(path.LastIndexOf(@"/") + 1, path.Length - (path.LastIndexOf("/") + 1));
                             if (!form.InsertAsHtmlLink)
                             {
-                                WebClient client = new WebClient();
-                                client.UseDefaultCredentials = true;
-                                // Files are downloaded under their own names into the temp folder,
-                                // so a document with the same name overwrites an earlier download
-                                // before it is attached.
-                                string str3 = System.IO.Path.GetTempPath().ToString() + @"\";
-                                client.DownloadFile(text1, str3 + filename);
-                                item.Attachments.Add(str3 + filename, OlAttachmentType.olByValue, Missing.Value, filename);
+                                using (WebClient client = new WebClient())
+                                {
+                                    client.UseDefaultCredentials = true;
+                                    // Files are downloaded under their own names into the temp folder,
+                                    // so a document with the same name overwrites an earlier download
+                                    // before it is attached.
+                                    string str3 = System.IO.Path.GetTempPath().ToString() + @"\";
+                                    client.DownloadFile(text1, str3 + filename);
+                                    item.Attachments.Add(str3 + filename, OlAttachmentType.olByValue, Missing.Value, filename);
+                                }
                             }
                             else
                             {

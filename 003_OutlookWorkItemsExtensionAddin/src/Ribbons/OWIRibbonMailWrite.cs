@@ -148,15 +148,17 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                             {
                                 foreach (Attachment att in aWorkItem.Attachments)
                                 {
-                                    System.Net.WebClient mywebclient = new System.Net.WebClient();
-                                    mywebclient.UseDefaultCredentials = true;
+                                    using (System.Net.WebClient mywebclient = new System.Net.WebClient())
+                                    {
+                                        mywebclient.UseDefaultCredentials = true;
 
-                                    byte[] mybytearray = mywebclient.DownloadData(att.Uri);
-                                    string currentpath = GetTempFilePath(att.Name);
+                                        byte[] mybytearray = mywebclient.DownloadData(att.Uri);
+                                        string currentpath = GetTempFilePath(att.Name);
 
-                                    System.IO.File.WriteAllBytes(currentpath, mybytearray);
+                                        System.IO.File.WriteAllBytes(currentpath, mybytearray);
 
-                                    mail.Attachments.Add(currentpath, O.OlAttachmentType.olByValue, Type.Missing, att.Name);
+                                        mail.Attachments.Add(currentpath, O.OlAttachmentType.olByValue, Type.Missing, att.Name);
+                                    }
                                 }
                             }
                         }
@@ -238,13 +240,15 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
 
                             if (!f.InsertAsHtmlLink)
                             {
-                                System.Net.WebClient webClient = new System.Net.WebClient();
-                                webClient.UseDefaultCredentials = true;
+                                using (System.Net.WebClient webClient = new System.Net.WebClient())
+                                {
+                                    webClient.UseDefaultCredentials = true;
 
-                                string tempFilePath = GetTempFilePath(wssDoc);
-                                webClient.DownloadFile(path, tempFilePath);
+                                    string tempFilePath = GetTempFilePath(wssDoc);
+                                    webClient.DownloadFile(path, tempFilePath);
 
-                                mail.Attachments.Add(tempFilePath, O.OlAttachmentType.olByValue, Type.Missing, wssDoc);
+                                    mail.Attachments.Add(tempFilePath, O.OlAttachmentType.olByValue, Type.Missing, wssDoc);
+                                }
                             }
                             else
                             {

@@ -361,15 +361,17 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
 
                             if (!form.InsertAsHtmlLink)
                             {
-                                WebClient webClient = new WebClient();
-                                webClient.UseDefaultCredentials = true;
-                                // The extra backslash is harmless when joined to a temp path that
-                                // already ends in one. Files with the same name overwrite each
-                                // other here.
-                                String workFolder = System.IO.Path.GetTempPath() + @"\";
-                                webClient.DownloadFile(downloadDescriptor, workFolder + attachmentDisplayName);
+                                using (WebClient webClient = new WebClient())
+                                {
+                                    webClient.UseDefaultCredentials = true;
+                                    // The extra backslash is harmless when joined to a temp path that
+                                    // already ends in one. Files with the same name overwrite each
+                                    // other here.
+                                    String workFolder = System.IO.Path.GetTempPath() + @"\";
+                                    webClient.DownloadFile(downloadDescriptor, workFolder + attachmentDisplayName);
 
-                                item.Attachments.Add(workFolder + attachmentDisplayName, Outlook.OlAttachmentType.olByValue, Type.Missing, attachmentDisplayName);
+                                    item.Attachments.Add(workFolder + attachmentDisplayName, Outlook.OlAttachmentType.olByValue, Type.Missing, attachmentDisplayName);
+                                }
                             }
                             else
                             {
