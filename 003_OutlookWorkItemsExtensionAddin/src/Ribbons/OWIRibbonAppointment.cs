@@ -44,7 +44,8 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
             this.btnAttachWI.Enabled = false;
             this.btnCreateWI.Enabled = false;
             this.btnSendAttachments.Enabled = false;
-            // The three buttons stay disabled until the project lookup succeeds.
+            this.btnRelatedWI.Enabled = false;
+            // The four buttons stay disabled until the project lookup succeeds.
             this.InitSelectedProject(null);
             AppointmentItem item = ((Inspector)this.Context).CurrentItem as AppointmentItem;
             if (item != null)
@@ -115,6 +116,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                         this.btnAttachWI.Enabled = true;
                         this.btnCreateWI.Enabled = true;
                         this.btnSendAttachments.Enabled = true;
+                        this.btnRelatedWI.Enabled = true;
                         this.InitWorkItemTypes();
                     }
                 }
@@ -207,6 +209,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                     this.btnAttachWI.Enabled = true;
                     this.btnCreateWI.Enabled = true;
                     this.btnSendAttachments.Enabled = true;
+                    this.btnRelatedWI.Enabled = true;
                     AppointmentItem context = ((Inspector)this.Context).CurrentItem as AppointmentItem;
                     if (context != null)
                     {
