@@ -63,7 +63,8 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
         /// Picks the team project in order: properties stored on the appointment, then a link
         /// registered for its parent folder, then the default favorite. Any failure, such as an
         /// unreachable server or no default favorite, is swallowed, leaving the buttons disabled
-        /// and the label as "No project selected".
+        /// and the label as "No project selected", or as the project whose work item types could
+        /// not be read.
         /// </summary>
         private void InitSelectedProject(object state)
         {
@@ -113,11 +114,11 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                     }
                     if (flag)
                     {
+                        this.InitWorkItemTypes();
                         this.btnAttachWI.Enabled = true;
                         this.btnCreateWI.Enabled = true;
                         this.btnSendAttachments.Enabled = true;
                         this.btnRelatedWI.Enabled = true;
-                        this.InitWorkItemTypes();
                     }
                 }
             }

@@ -98,13 +98,14 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
 
                     if (isResolved)
                     {
+                        // Runs only after m_WorkItemStore and m_projectName are both set, since it
+                        // reads the project's work item types through them; the buttons are
+                        // enabled only once it has.
+                        InitWorkItemTypes();
+
                         btnAttachWI.Enabled = true;
                         btnCreateWI.Enabled = true;
                         btnSendAttachments.Enabled = true;
-
-                        // Runs only after m_WorkItemStore and m_projectName are both set, since it
-                        // reads the project's work item types through them.
-                        InitWorkItemTypes();
                     }
                 }
             }
