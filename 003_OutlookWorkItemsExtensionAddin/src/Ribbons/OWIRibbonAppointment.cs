@@ -44,7 +44,8 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
             this.btnAttachWI.Enabled = false;
             this.btnCreateWI.Enabled = false;
             this.btnSendAttachments.Enabled = false;
-            // The three buttons stay disabled until the project lookup succeeds.
+            this.btnRelatedWI.Enabled = false;
+            // The four buttons stay disabled until the project lookup succeeds.
             this.InitSelectedProject(null);
             AppointmentItem item = ((Inspector)this.Context).CurrentItem as AppointmentItem;
             if (item != null)
@@ -62,7 +63,8 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
         /// Picks the team project in order: properties stored on the appointment, then a link
         /// registered for its parent folder, then the default favorite. Any failure, such as an
         /// unreachable server or no default favorite, is swallowed, leaving the buttons disabled
-        /// and the label as "No project selected".
+        /// and the label as "No project selected", or as the project whose work item types could
+        /// not be read.
         /// </summary>
         private void InitSelectedProject(object state)
         {
@@ -112,10 +114,11 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                     }
                     if (flag)
                     {
+                        this.InitWorkItemTypes();
                         this.btnAttachWI.Enabled = true;
                         this.btnCreateWI.Enabled = true;
                         this.btnSendAttachments.Enabled = true;
-                        this.InitWorkItemTypes();
+                        this.btnRelatedWI.Enabled = true;
                     }
                 }
             }
@@ -146,14 +149,16 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                             string filename = path.Substring(path.LastIndexOf(@"/") + 1, path.Length - (path.LastIndexOf("/") + 1));
                             if (!form.InsertAsHtmlLink)
                             {
-                                WebClient client = new WebClient();
-                                client.UseDefaultCredentials = true;
-                                // Files are downloaded under their own names into the temp folder,
-                                // so a document with the same name overwrites an earlier download
-                                // before it is attached.
-                                string str3 = System.IO.Path.GetTempPath().ToString() + @"\";
-                                client.DownloadFile(text1, str3 + filename);
-                                item.Attachments.Add(str3 + filename, OlAttachmentType.olByValue, Missing.Value, filename);
+                                using (WebClient client = new WebClient())
+                                {
+                                    client.UseDefaultCredentials = true;
+                                    // Files are downloaded under their own names into the temp folder,
+                                    // so a document with the same name overwrites an earlier download
+                                    // before it is attached.
+                                    string str3 = System.IO.Path.GetTempPath().ToString() + @"\";
+                                    client.DownloadFile(text1, str3 + filename);
+                                    item.Attachments.Add(str3 + filename, OlAttachmentType.olByValue, Missing.Value, filename);
+                                }
                             }
                             else
                             {
@@ -205,6 +210,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                     this.btnAttachWI.Enabled = true;
                     this.btnCreateWI.Enabled = true;
                     this.btnSendAttachments.Enabled = true;
+                    this.btnRelatedWI.Enabled = true;
                     AppointmentItem context = ((Inspector)this.Context).CurrentItem as AppointmentItem;
                     if (context != null)
                     {
@@ -277,11 +283,12 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                     {
                         if (form.ShowDialog() == DialogResult.OK)
                         {
-                            // A mapped appointment field wins over a static value; a field with
-                            // neither is left at the work item's default.
+                            // A mapped appointment field wins over a static value; a mapped field
+                            // the appointment lacks counts as empty. A field with neither is left
+                            // at the work item's default.
                             foreach (MappingField field in form.Mapping.MappingFields)
                             {
-                                if (!string.IsNullOrEmpty(field.MessageFieldName) && (context.ItemProperties[field.MessageFieldName].Value != null))
+                                if (!string.IsNullOrEmpty(field.MessageFieldName) && (context.ItemProperties[field.MessageFieldName] != null) && (context.ItemProperties[field.MessageFieldName].Value != null))
                                 {
                                     workItem.Fields[field.WIFieldName].Value = context.ItemProperties[field.MessageFieldName].Value;
                                 }

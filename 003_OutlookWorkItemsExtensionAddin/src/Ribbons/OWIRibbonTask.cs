@@ -98,13 +98,14 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
 
                     if (isResolved)
                     {
+                        // Runs only after m_WorkItemStore and m_projectName are both set, since it
+                        // reads the project's work item types through them; the buttons are
+                        // enabled only once it has.
+                        InitWorkItemTypes();
+
                         btnAttachWI.Enabled = true;
                         btnCreateWI.Enabled = true;
                         btnSendAttachments.Enabled = true;
-
-                        // Runs only after m_WorkItemStore and m_projectName are both set, since it
-                        // reads the project's work item types through them.
-                        InitWorkItemTypes();
                     }
                 }
             }
@@ -220,9 +221,9 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                             foreach (MappingField mf in docForm.Mapping.MappingFields)
                             {
                                 // A value from the task field takes precedence over the static
-                                // value. When the field is empty and no static value is given, the
-                                // work item keeps the type's default for that field.
-                                if (!string.IsNullOrEmpty(mf.MessageFieldName) && item.ItemProperties[mf.MessageFieldName].Value != null)
+                                // value. When the task lacks the field or it is empty and no static
+                                // value is given, the work item keeps the type's default for that field.
+                                if (!string.IsNullOrEmpty(mf.MessageFieldName) && item.ItemProperties[mf.MessageFieldName] != null && item.ItemProperties[mf.MessageFieldName].Value != null)
                                 {
                                     createdWorkItem.Fields[mf.WIFieldName].Value = item.ItemProperties[mf.MessageFieldName].Value;
                                 }
@@ -361,15 +362,17 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
 
                             if (!form.InsertAsHtmlLink)
                             {
-                                WebClient webClient = new WebClient();
-                                webClient.UseDefaultCredentials = true;
-                                // The extra backslash is harmless when joined to a temp path that
-                                // already ends in one. Files with the same name overwrite each
-                                // other here.
-                                String workFolder = System.IO.Path.GetTempPath() + @"\";
-                                webClient.DownloadFile(downloadDescriptor, workFolder + attachmentDisplayName);
+                                using (WebClient webClient = new WebClient())
+                                {
+                                    webClient.UseDefaultCredentials = true;
+                                    // The extra backslash is harmless when joined to a temp path that
+                                    // already ends in one. Files with the same name overwrite each
+                                    // other here.
+                                    String workFolder = System.IO.Path.GetTempPath() + @"\";
+                                    webClient.DownloadFile(downloadDescriptor, workFolder + attachmentDisplayName);
 
-                                item.Attachments.Add(workFolder + attachmentDisplayName, Outlook.OlAttachmentType.olByValue, Type.Missing, attachmentDisplayName);
+                                    item.Attachments.Add(workFolder + attachmentDisplayName, Outlook.OlAttachmentType.olByValue, Type.Missing, attachmentDisplayName);
+                                }
                             }
                             else
                             {
