@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Office.Tools.Ribbon;
 using Microsoft.TeamFoundation.WorkItemTracking.Client;
@@ -181,11 +182,54 @@ namespace Outlook.WorkItems.Extension.Tests
                 Dialogs.Answer(message =>
                 {
                     shown++;
-                    Assert.Contains("There are no work items related to this message", message.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Select(f => f.GetValue(message) as string));
+                    Assert.Contains("There are no work items related to this message", Texts(message));
                     message.Close();
                 });
                 Click(outlook.Open<RenlavioRibbon>(Mail(outlook, 2)), "btnRelatedWI");
                 Assert.Equal(2, shown);
+            }
+        }
+
+        private static string[] Texts(Form message)
+        {
+            return message.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Select(f => f.GetValue(message) as string).ToArray();
+        }
+
+        [Fact]
+        public void AttachedWorkItemOpensOnlyFromAServerOfAFavouriteOrALink()
+        {
+            Directory.CreateDirectory(Sandbox.AppData);
+            using (var outlook = new AddInSession())
+            {
+                MailItem mail = Mail(outlook, 2);
+                string file = Path.Combine(outlook.Server, "workItem.wi");
+                new XElement("WorkItem", new XElement("id", 4), new XElement("serverName", "team.example"), new XElement("projectName", "Sample")).Save(file);
+                mail.Attachments.Add(file);
+                var ribbon = outlook.Open<RenlavioRibbon>(mail);
+                Dialogs.Answer(message =>
+                {
+                    Assert.Contains(Texts(message), t => t != null && t.Contains("team.example"));
+                    message.Close();
+                });
+                Click(ribbon, "btnOpenAttachedWI");
+
+                var favourite = new FavoriteTeamProject { TeamServerName = "team.example", TeamServerUri = ManagersTests.ServerUri, TeamProjectName = "Sample" };
+                FavoritesTeamProjectManager.AddFavoriteProject(favourite);
+                try
+                {
+                    string shown = null;
+                    Dialogs.Answer(viewer =>
+                    {
+                        shown = viewer.GetType().Name;
+                        viewer.Close();
+                    });
+                    Click(ribbon, "btnOpenAttachedWI");
+                    Assert.Equal("WIViewerForm", shown);
+                }
+                finally
+                {
+                    FavoritesTeamProjectManager.RemoveFavoriteProject(favourite);
+                }
             }
         }
 

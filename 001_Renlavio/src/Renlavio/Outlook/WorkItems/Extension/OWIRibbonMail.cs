@@ -317,6 +317,12 @@ namespace Renlavio.Outlook.WorkItems.Extension
 
                         doc = null;
 
+                        if (!IsKnownServer(server))
+                        {
+                            MessageBox.Show("The attached work item is on the server \"" + server + "\", which none of your favorite team projects or folder links uses, so it is not opened.", "Unknown Server", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            continue;
+                        }
+
                         WorkItemStore workItemStore = new WorkItemStore(server);
 
                         WorkItem wi = workItemStore.GetWorkItem(Convert.ToInt32(id));
@@ -328,6 +334,13 @@ namespace Renlavio.Outlook.WorkItems.Extension
                     }
                 }
             }
+        }
+
+        private static bool IsKnownServer(string server)
+        {
+            Predicate<string> same = name => string.Equals(name, server, StringComparison.OrdinalIgnoreCase);
+            return global::Outlook.WorkItems.Extension.Managers.FavoritesTeamProjectManager.GetFavoritesProjects().Exists(favorite => same(favorite.TeamServerName) || same(favorite.TeamServerUri))
+                || TeamProjectLinksManager.GetAllTeamProjectLink().Exists(link => same(link.TeamServerName) || same(link.TeamServerUri));
         }
     }
 }
