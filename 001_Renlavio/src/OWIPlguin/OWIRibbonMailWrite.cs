@@ -131,9 +131,12 @@ namespace OWIPlguin
 
                                 foreach (Microsoft.TeamFoundation.WorkItemTracking.Client.Attachment attachment in workItem.Attachments)
                                 {
-                                    WebClient webClient = new WebClient();
-                                    webClient.UseDefaultCredentials = true;
-                                    byte[] data = webClient.DownloadData(attachment.Uri);
+                                    byte[] data;
+                                    using (WebClient webClient = new WebClient())
+                                    {
+                                        webClient.UseDefaultCredentials = true;
+                                        data = webClient.DownloadData(attachment.Uri);
+                                    }
                                     string fileName = Path.GetTempPath() + "\\" + Path.GetFileName(attachment.Name);
 
 
@@ -253,14 +256,17 @@ namespace OWIPlguin
 
                             if (form.InsertAsHtmlLink == false)
                             {
-                                var client = new WebClient();
-                                client.UseDefaultCredentials = true;
-                                var localPath = Path.GetTempPath() + "\\";
-                                var localFileName = Path.GetFileName(serverFileName);
+                                using (var client = new WebClient())
+                                {
+                                    client.UseDefaultCredentials = true;
+                                    var localPath = Path.GetTempPath() + "\\";
+                                    var localFileName = Path.GetFileName(serverFileName);
 
-                                client.DownloadFile(url, localPath + localFileName);
+                                    client.DownloadFile(url, localPath + localFileName);
 
-                                mailItem.Attachments.Add(localPath + localFileName, OlAttachmentType.olByValue, Type.Missing, serverFileName);
+                                    mailItem.Attachments.Add(localPath + localFileName, OlAttachmentType.olByValue, Type.Missing, serverFileName);
+                                    File.Delete(localPath + localFileName);
+                                }
                             }
                             else
                             {

@@ -362,12 +362,15 @@ namespace OWIPlguin.Ribbons
 
                         if (dlgSelectDocsToDownload.InsertAsHtmlLink == false)
                         {
-                            System.Net.WebClient client = new System.Net.WebClient();
-                            client.UseDefaultCredentials = true;
-                            String tempDir = Path.GetTempPath() + "\\";
-                            client.DownloadFile(fullPathServer, tempDir + filename);
+                            using (System.Net.WebClient client = new System.Net.WebClient())
+                            {
+                                client.UseDefaultCredentials = true;
+                                String tempDir = Path.GetTempPath() + "\\";
+                                client.DownloadFile(fullPathServer, tempDir + filename);
 
-                            appointmentItem.Attachments.Add(tempDir + filename, Outlook.OlAttachmentType.olByValue, Type.Missing, filename);
+                                appointmentItem.Attachments.Add(tempDir + filename, Outlook.OlAttachmentType.olByValue, Type.Missing, filename);
+                                File.Delete(tempDir + filename);
+                            }
                         }
                         else
                         {

@@ -340,14 +340,17 @@ namespace OWIPlguin.Ribbons
                             {
                                 // The download runs with the current Windows credentials; an
                                 // existing temp file of the same name is overwritten.
-                                WebClient client = new WebClient();
-                                client.UseDefaultCredentials = true;
+                                using (WebClient client = new WebClient())
+                                {
+                                    client.UseDefaultCredentials = true;
 
-                                string tempFolder = System.IO.Path.GetTempPath() + "\\";
+                                    string tempFolder = System.IO.Path.GetTempPath() + "\\";
 
-                                client.DownloadFile(fullUrl, tempFolder + fileName);
+                                    client.DownloadFile(fullUrl, tempFolder + fileName);
 
-                                task.Attachments.Add(tempFolder + fileName, Outlook.OlAttachmentType.olByValue, Type.Missing, fileName);
+                                    task.Attachments.Add(tempFolder + fileName, Outlook.OlAttachmentType.olByValue, Type.Missing, fileName);
+                                    File.Delete(tempFolder + fileName);
+                                }
                             }
                             else //Add link to DWSS document to task body
                             {
