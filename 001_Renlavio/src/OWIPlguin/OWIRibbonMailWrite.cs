@@ -88,7 +88,7 @@ namespace OWIPlguin
                                                       FR'>{1}</span></p>
                                                       </td>
                                                      </tr>";
-                                            text = text + String.Format(format, field.Name, field.Value);
+                                            text = text + String.Format(format, field.Name, WebUtility.HtmlEncode(Convert.ToString(field.Value)));
                                         }
                                         else
                                         {
@@ -117,7 +117,7 @@ namespace OWIPlguin
                                                   color:windowtext;mso-fareast-language:FR'>{1}<o:p></o:p></span></p>
                                                   </td>
                                                  </tr>";
-                                            text = text + String.Format(format, field.Name, field.Value);
+                                            text = text + String.Format(format, field.Name, WebUtility.HtmlEncode(Convert.ToString(field.Value)));
                                         }
                                         alt = !alt;
                                     }
@@ -273,7 +273,7 @@ namespace OWIPlguin
                                 int bodyStartIndex = mailItem.HTMLBody.IndexOf("<body");
                                 int bodyEndIndex = mailItem.HTMLBody.IndexOf('>', bodyStartIndex);
 
-                                string linkString = String.Format("<a href=\"{0}\">{1}</a><br />", url, serverFileName);
+                                string linkString = String.Format("<a href=\"{0}\">{1}</a><br />", WebUtility.HtmlEncode(url), WebUtility.HtmlEncode(serverFileName));
                                 mailItem.HTMLBody = mailItem.HTMLBody.Insert(bodyEndIndex + 1, linkString);
                             }
                         }
