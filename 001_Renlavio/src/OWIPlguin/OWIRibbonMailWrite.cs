@@ -88,7 +88,7 @@ namespace OWIPlguin
                                                       FR'>{1}</span></p>
                                                       </td>
                                                      </tr>";
-                                            text = text + String.Format(format, field.Name, field.Value);
+                                            text = text + String.Format(format, field.Name, WebUtility.HtmlEncode(Convert.ToString(field.Value)));
                                         }
                                         else
                                         {
@@ -117,7 +117,7 @@ namespace OWIPlguin
                                                   color:windowtext;mso-fareast-language:FR'>{1}<o:p></o:p></span></p>
                                                   </td>
                                                  </tr>";
-                                            text = text + String.Format(format, field.Name, field.Value);
+                                            text = text + String.Format(format, field.Name, WebUtility.HtmlEncode(Convert.ToString(field.Value)));
                                         }
                                         alt = !alt;
                                     }
@@ -131,9 +131,12 @@ namespace OWIPlguin
 
                                 foreach (Microsoft.TeamFoundation.WorkItemTracking.Client.Attachment attachment in workItem.Attachments)
                                 {
-                                    WebClient webClient = new WebClient();
-                                    webClient.UseDefaultCredentials = true;
-                                    byte[] data = webClient.DownloadData(attachment.Uri);
+                                    byte[] data;
+                                    using (WebClient webClient = new WebClient())
+                                    {
+                                        webClient.UseDefaultCredentials = true;
+                                        data = webClient.DownloadData(attachment.Uri);
+                                    }
                                     string fileName = Path.GetTempPath() + "\\" + Path.GetFileName(attachment.Name);
 
 
@@ -253,21 +256,24 @@ namespace OWIPlguin
 
                             if (form.InsertAsHtmlLink == false)
                             {
-                                var client = new WebClient();
-                                client.UseDefaultCredentials = true;
-                                var localPath = Path.GetTempPath() + "\\";
-                                var localFileName = Path.GetFileName(serverFileName);
+                                using (var client = new WebClient())
+                                {
+                                    client.UseDefaultCredentials = true;
+                                    var localPath = Path.GetTempPath() + "\\";
+                                    var localFileName = Path.GetFileName(serverFileName);
 
-                                client.DownloadFile(url, localPath + localFileName);
+                                    client.DownloadFile(url, localPath + localFileName);
 
-                                mailItem.Attachments.Add(localPath + localFileName, OlAttachmentType.olByValue, Type.Missing, serverFileName);
+                                    mailItem.Attachments.Add(localPath + localFileName, OlAttachmentType.olByValue, Type.Missing, serverFileName);
+                                    File.Delete(localPath + localFileName);
+                                }
                             }
                             else
                             {
                                 int bodyStartIndex = mailItem.HTMLBody.IndexOf("<body");
                                 int bodyEndIndex = mailItem.HTMLBody.IndexOf('>', bodyStartIndex);
 
-                                string linkString = String.Format("<a href=\"{0}\">{1}</a><br />", url, serverFileName);
+                                string linkString = String.Format("<a href=\"{0}\">{1}</a><br />", WebUtility.HtmlEncode(url), WebUtility.HtmlEncode(serverFileName));
                                 mailItem.HTMLBody = mailItem.HTMLBody.Insert(bodyEndIndex + 1, linkString);
                             }
                         }
