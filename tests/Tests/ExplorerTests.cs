@@ -30,6 +30,26 @@ namespace Outlook.WorkItems.Extension.Tests
             outlook.App.ShowFolderContextMenu(folder).Controls.OfType<CommandBarButton>().Single(c => c.Caption == "Link to Team Project...").Execute();
         }
 
+        private static void SelectSample(Form link)
+        {
+            Dialogs.Answer(select =>
+            {
+                select.Select("team.example", "Sample");
+                select.Press("btnOk");
+            });
+            link.Press("btnSelectTP");
+        }
+
+        private static void ChooseSpecifications(Form link)
+        {
+            Dialogs.Answer(library =>
+            {
+                library.Select("team.example", "Sample", "Documents", "Shared Documents", "Specifications");
+                library.Press("btnOk");
+            });
+            link.Press("btnSelectDestination");
+        }
+
         [Fact]
         public void StartShowsTheMenusAndFillsTheBuildCalendar()
         {
@@ -68,12 +88,7 @@ namespace Outlook.WorkItems.Extension.Tests
                 MAPIFolder projects = outlook.Folder("Projects");
                 Dialogs.Answer(link =>
                 {
-                    Dialogs.Answer(select =>
-                    {
-                        select.Select("team.example", "Sample");
-                        select.Press("btnOk");
-                    });
-                    link.Press("btnSelectTP");
+                    SelectSample(link);
                     link.Find<CheckBox>("chkCreateWorkItem").Checked = true;
                     var types = link.Find<ComboBox>("cbWorkItemTypes");
                     types.SelectedIndex = types.FindStringExact("Bug");
@@ -93,12 +108,7 @@ namespace Outlook.WorkItems.Extension.Tests
                     var format = link.Find<ComboBox>("cbFormat");
                     format.SelectedIndex = format.FindString("HTML");
                     link.Find<CheckBox>("chkUploadAttachments").Checked = true;
-                    Dialogs.Answer(library =>
-                    {
-                        library.Select("team.example", "Sample", "Documents", "Shared Documents", "Specifications");
-                        library.Press("btnOk");
-                    });
-                    link.Press("btnSelectDestination");
+                    ChooseSpecifications(link);
                     link.Find<TextBox>("txtFileExtensions").Text = "txt";
                     link.Press("btnOk");
                 });
@@ -122,6 +132,39 @@ namespace Outlook.WorkItems.Extension.Tests
                 });
                 LinkMenu(outlook, projects);
                 Assert.False(TeamProjectLinksManager.ContainsTeamProjectLink(projects.EntryID));
+            }
+        }
+
+        [Fact]
+        public void LinkUploadsOnlyWhenTickedAndKeepsTheLibraryChosenBefore()
+        {
+            using (var outlook = new AddInSession())
+            {
+                MAPIFolder projects = outlook.Folder("Projects");
+                try
+                {
+                    Dialogs.Answer(link =>
+                    {
+                        SelectSample(link);
+                        ChooseSpecifications(link);
+                        link.Press("btnOk");
+                    });
+                    LinkMenu(outlook, projects);
+                    Assert.Null(TeamProjectLinksManager.GetTeamProjectLink(projects.EntryID).UploadAttachmentsAction);
+
+                    Dialogs.Answer(link =>
+                    {
+                        ChooseSpecifications(link);
+                        link.Find<CheckBox>("chkUploadAttachments").Checked = true;
+                        link.Press("btnOk");
+                    });
+                    LinkMenu(outlook, projects);
+                    Assert.Equal("http://portal/Shared Documents/Specifications", TeamProjectLinksManager.GetTeamProjectLink(projects.EntryID).UploadAttachmentsAction.DestinationPath);
+                }
+                finally
+                {
+                    TeamProjectLinksManager.RemoveProjectLink(projects.EntryID);
+                }
             }
         }
 

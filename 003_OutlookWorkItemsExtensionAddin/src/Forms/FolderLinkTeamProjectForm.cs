@@ -280,7 +280,7 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
                 // The folder's EntryID is the key that ContainsTeamProjectLink, GetTeamProjectLink
                 // and RemoveProjectLink use.
                 TeamProjectLinksManager.AddTeamProjectLink(m_folder.EntryID, m_folder.StoreID,
-                    m_serverName, m_serverUri, m_projectName, m_wiAction, m_upAction);
+                    m_serverName, m_serverUri, m_projectName, m_wiAction, chkUploadAttachments.Checked ? m_upAction : null);
 
 
                 DialogResult = DialogResult.OK;
@@ -438,9 +438,12 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
                 {
                     btnSelectDestination.Enabled = true;
                     txtFileExtensions.Enabled = true;
-                    // The new action has no DestinationPath until a library is chosen with
-                    // btnSelectDestination.
-                    m_upAction = new UploadAttachmentsAction();
+                    // A library chosen before the box was ticked is kept; otherwise the new action
+                    // has no DestinationPath until a library is chosen with btnSelectDestination.
+                    if (m_upAction == null)
+                    {
+                        m_upAction = new UploadAttachmentsAction();
+                    }
                 }
                 else
                 {
