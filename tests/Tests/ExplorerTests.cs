@@ -169,6 +169,48 @@ namespace Outlook.WorkItems.Extension.Tests
         }
 
         [Fact]
+        public void AnotherTypeNeedsItsMappingAndARecheckedActionKeepsTheOptionsShown()
+        {
+            using (var outlook = new AddInSession())
+            {
+                MAPIFolder projects = outlook.Folder("Projects");
+                TeamProjectLinksManager.AddTeamProjectLink(projects.EntryID, projects.StoreID, "team.example", ManagersTests.ServerUri, "Sample", ManagersTests.NewCreateAction(true), null);
+                try
+                {
+                    Dialogs.Answer(link =>
+                    {
+                        var types = link.Find<ComboBox>("cbWorkItemTypes");
+                        types.SelectedIndex = types.FindStringExact("Task");
+                        Dialogs.Answer(message => message.Close());
+                        link.Press("btnOk");
+                        Assert.True(link.Visible);
+
+                        link.Find<CheckBox>("chkCreateWorkItem").Checked = false;
+                        link.Find<CheckBox>("chkCreateWorkItem").Checked = true;
+                        Dialogs.Answer(mapping =>
+                        {
+                            mapping.Find<DataGridView>("gridMapping").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Title").Cells[1].Value = "Subject";
+                            mapping.Press("btnOk");
+                        });
+                        link.Press("btnDefineMapping");
+                        link.Press("btnOk");
+                    });
+                    LinkMenu(outlook, projects);
+
+                    CreateWIAction saved = TeamProjectLinksManager.GetTeamProjectLink(projects.EntryID).CreateWIAction;
+                    Assert.Equal("Task", saved.Mapping.WorkItemType);
+                    Assert.Equal("Title", saved.Mapping.MappingFields.Single().WIFieldName);
+                    Assert.True(saved.AddMessageAttachments && saved.AddMessageToAttachmentWI && saved.TrackConversationInWorkItem);
+                    Assert.Equal("olTXT", saved.FormatMail);
+                }
+                finally
+                {
+                    TeamProjectLinksManager.RemoveProjectLink(projects.EntryID);
+                }
+            }
+        }
+
+        [Fact]
         public void MailLandingInALinkedFolderBecomesAWorkItem()
         {
             var create = ManagersTests.NewCreateAction(false);

@@ -300,12 +300,18 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
             if (!chkCreateWorkItem.Checked)
             {
                 // Unchecking discards the whole action, including its mapping. Checking again
-                // starts from a new CreateWIAction.
+                // starts from a new CreateWIAction holding the options the dialog shows.
                 m_wiAction = null;
             }
             else if (m_wiAction == null)
             {
-                m_wiAction = new CreateWIAction();
+                m_wiAction = new CreateWIAction()
+                {
+                    AddMessageAttachments = chkAddAttachMailToAttachWI.Checked,
+                    AddMessageToAttachmentWI = chkAddMailToWIAttach.Checked,
+                    TrackConversationInWorkItem = checkBox1.Checked,
+                    FormatMail = cbFormat.SelectedItem is FormatMail ? ((FormatMail)cbFormat.SelectedItem).Format.ToString() : null
+                };
             }
             cbWorkItemTypes.Enabled = chkCreateWorkItem.Checked;
             btnDefineMapping.Enabled = chkCreateWorkItem.Checked;
@@ -404,11 +410,12 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
 
         private void cbWorkItemTypes_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Creates an empty mapping on first selection; its fields are filled in through
+            // Creates an empty mapping on first selection and when another type is chosen, since
+            // one type's fields do not fit another; its fields are filled in through
             // DefineMappingForm.
             if (cbWorkItemTypes.SelectedItem is WorkItemTypeItem && m_wiAction != null)
             {
-                if (m_wiAction.Mapping == null)
+                if (m_wiAction.Mapping == null || m_wiAction.Mapping.WorkItemType != ((WorkItemTypeItem)cbWorkItemTypes.SelectedItem).WorkItemType.Name)
                 {
                     m_wiAction.Mapping = new WorkItemMapping();
                 }

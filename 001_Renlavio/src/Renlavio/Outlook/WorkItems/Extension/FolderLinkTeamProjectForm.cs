@@ -126,8 +126,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
                 if (wiSelected != null)
                 {
                     // Falls back to the first type when the stored type name is missing from this
-                    // project. The handler then overwrites Mapping.WorkItemType with that first
-                    // type.
+                    // project. The handler then gives that first type a new, empty mapping.
                     cbWorkItemTypes.SelectedItem = wiSelected;
                 }
                 else if (cbWorkItemTypes.Items.Count > 0)
@@ -198,8 +197,8 @@ namespace Renlavio.Outlook.WorkItems.Extension
                         btnOk.Enabled = true;
                         this.chkCreateWorkItem.Enabled = true;
 
-                        // Repopulates the types for the new project. An existing mapping keeps its
-                        // field entries and gets only a new type name.
+                        // Repopulates the types for the new project. An existing mapping is kept
+                        // when the project has its type, and replaced by an empty one otherwise.
                         InitPanelWorkItemCreation();
 
                     }
@@ -253,13 +252,19 @@ namespace Renlavio.Outlook.WorkItems.Extension
             if (!chkCreateWorkItem.Checked)
             {
                 // Unchecking discards the action and its mapping. Rechecking starts a fresh
-                // action, and the other checkboxes are not copied into it.
+                // action holding the options the dialog shows.
                 m_action = null;
             }
             else
             {
                 if (m_action == null)
-                    m_action = new CreateWIAction();
+                    m_action = new CreateWIAction()
+                    {
+                        AddMessageAttachments = chkAddAttachMailToAttachWI.Checked,
+                        AddMessageToAttachmentWI = chkAddMailToWIAttach.Checked,
+                        TrackConversationInWorkItem = checkBox1.Checked,
+                        FormatMail = cbFormat.SelectedItem is FormatMail ? ((FormatMail)cbFormat.SelectedItem).Format.ToString() : null
+                    };
             }
 
 
@@ -371,10 +376,11 @@ namespace Renlavio.Outlook.WorkItems.Extension
             {
                 if (m_action!=null)
                 {
-                    if (m_action.Mapping == null)
+                    if (m_action.Mapping == null || m_action.Mapping.WorkItemType != ((WorkItemTypeItem)cbWorkItemTypes.SelectedItem).WorkItemType.Name)
                     {
-                        // Creates an empty mapping so the type name has somewhere to live. btnOk
-                        // still rejects it until fields are defined.
+                        // Creates an empty mapping so the type name has somewhere to live, also
+                        // when another type is chosen, since one type's fields do not fit another.
+                        // btnOk still rejects it until fields are defined.
                         m_action.Mapping = new WorkItemMapping();
                     }
 
