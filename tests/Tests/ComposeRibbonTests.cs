@@ -126,6 +126,18 @@ namespace Outlook.WorkItems.Extension.Tests
         }
 
         [Fact]
+        public void AddinRibbonAttachesAReportOfANewerReportServer()
+        {
+            using (var outlook = new AddInSession())
+            {
+                File.WriteAllText(Path.Combine(outlook.Server, "reports/version.txt"), "2009.100.1600.1");
+                Dialogs.Answer(viewer => Export(viewer, "CSV"));
+                MailItem mail = Click<AddinRibbon>(outlook, "button1");
+                Assert.Equal(new[] { "Work Items.csv" }, Attached(mail));
+            }
+        }
+
+        [Fact]
         public void AddinRibbonAttachesPortalDocumentsOrTheirLinks()
         {
             using (var outlook = new AddInSession())

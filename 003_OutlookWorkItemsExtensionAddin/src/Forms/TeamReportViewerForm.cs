@@ -196,10 +196,10 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
                         LoadReportViewer2008();
                 }
 
-                // Only this exact version goes through reportViewer1. Every other version goes to
-                // ChangeReport2005, which uses reportViewer2005 and so relies on
+                // Every version but 2005 goes through reportViewer1, as loaded above. The 2005
+                // version goes to ChangeReport2005, which uses reportViewer2005 and so relies on
                 // LoadReportViewer2005 having run.
-                if (currentReportVersion == "2007.100.1600.22")
+                if (currentReportVersion != "2005.090.2047.00")
                 {
                     // Reset clears the previous report's state and CancelRendering(0) stops any
                     // render in progress before the new path and server are set.
@@ -235,6 +235,8 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
         private void LoadReportViewer2005()
         {
             splitContainer1.Panel2.Controls.Clear();
+            if (reportViewer2005 != null)
+                reportViewer2005.Dispose();
 
             // Load reportviewer:
             System.Reflection.Assembly fileVersionAssembly = System.Reflection.Assembly.Load("Microsoft.ReportViewer.WinForms, Version=9.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
