@@ -16,7 +16,7 @@ namespace OWIPlguin.Managers
             var nodes = nodesCollection.Cast<TreeNode>();
             // Matches are collected from every depth of the tree, and Union removes duplicate
             // nodes from the result.
-            return nodes.SelectMany(n => FindNodes(n.Nodes, predicate).Union(nodes.Where(n2 => predicate(n2))));
+            return nodes.SelectMany(n => FindNodes(n.Nodes, predicate)).Union(nodes.Where(n2 => predicate(n2)));
         }
     }
 }
