@@ -71,9 +71,18 @@ namespace Renlavio.Outlook.WorkItems.Extension
 				"HTML (*.htm;*.html)"));
 			cbFormat.Items.Add(new FormatMail(OlSaveAsType.olMHTML, 
 				"MHT Files (*.mht)"));
-			// Setting the index raises cbFormat_SelectedIndexChanged, so m_action.FormatMail is
-			// set to the text format here.
-			cbFormat.SelectedIndex = 0;
+			// Selects the saved format, or the text format when none matches. Setting the index
+			// raises cbFormat_SelectedIndexChanged, which writes the selection into m_action.FormatMail.
+			int formatIndex = 0;
+			for (int i = 0; i < cbFormat.Items.Count; i++)
+			{
+				if (((FormatMail)cbFormat.Items[i]).Format.ToString() == m_action.FormatMail)
+					formatIndex = i;
+			}
+			cbFormat.SelectedIndex = formatIndex;
+			// The check boxes show the saved options; their handlers write them back unchanged.
+			checkBox1.Checked = m_action.AddMessageToAttachmentWI;
+			chkAddAttachMailToAttachWI.Checked = m_action.AddMessageAttachments;
 		}
 
 		private void btnViewWIForm_Click(object sender, EventArgs e)
