@@ -16,7 +16,7 @@ namespace Outlook.WorkItems.Extension.Managers
     {
         #region Fields
 
-        private static string appDataFolder;
+        private static string filePath;
         private static List<FavoriteTeamProject> favorites;
 
         #endregion
@@ -25,12 +25,11 @@ namespace Outlook.WorkItems.Extension.Managers
 
         static FavoritesTeamProjectManager()
         {
-            // Despite the field name this is the full path of the favourites file, not a folder.
-            appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\OWIPlugin\\FavoritesTeamProject.owi";
+            filePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\OWIPlugin\\FavoritesTeamProject.owi";
             favorites = new List<FavoriteTeamProject>();
-            if (File.Exists(appDataFolder))
+            if (File.Exists(filePath))
             {
-                XDocument doc = XDocument.Load("file:///" + appDataFolder);
+                XDocument doc = XDocument.Load("file:///" + filePath);
                 bool save = false;
                 foreach (XElement elt in doc.Root.Elements("FavoriteProject"))
                 {
@@ -102,9 +101,9 @@ namespace Outlook.WorkItems.Extension.Managers
             }
 
             XDocument doc = null;
-            if (File.Exists(appDataFolder))
+            if (File.Exists(filePath))
             {
-                doc = XDocument.Load("file:///" + appDataFolder);
+                doc = XDocument.Load("file:///" + filePath);
                 // The existing root is emptied and rebuilt from the in-memory list, so the file
                 // always mirrors that list.
                 doc.Root.RemoveAll();
@@ -124,7 +123,7 @@ namespace Outlook.WorkItems.Extension.Managers
                                 new XAttribute("rServiceAlternativeAddress", ftp.RServiceAlternativeAddress),
                                 new XAttribute("isDefault", ftp.IsDefault)));
             }
-            doc.Save(appDataFolder);
+            doc.Save(filePath);
         }
 
         public static List<FavoriteTeamProject> GetFavoritesProjects()
@@ -143,9 +142,9 @@ namespace Outlook.WorkItems.Extension.Managers
             }
 
             XDocument doc = null;
-            if (File.Exists(appDataFolder))
+            if (File.Exists(filePath))
             {
-                doc = XDocument.Load("file:///" + appDataFolder);
+                doc = XDocument.Load("file:///" + filePath);
             }
             else
             {
@@ -161,16 +160,16 @@ namespace Outlook.WorkItems.Extension.Managers
                             new XAttribute("rServerAlternativeAddress", ftp.RServerAlternativeAddress),
                             new XAttribute("rServiceAlternativeAddress", ftp.RServiceAlternativeAddress),
                             new XAttribute("isDefault", ftp.IsDefault)));
-            doc.Save(appDataFolder);
+            doc.Save(filePath);
             favorites.Add(ftp);
         }
 
         public static void RemoveFavoriteProject(FavoriteTeamProject ftp)
         {
             XDocument doc = null;
-            if (File.Exists(appDataFolder))
+            if (File.Exists(filePath))
             {
-                doc = XDocument.Load("file:///" + appDataFolder);
+                doc = XDocument.Load("file:///" + filePath);
                 // File entries are matched by server and project name, while the in-memory list is
                 // matched by object reference, so the two can diverge if a different instance is
                 // passed.
@@ -180,7 +179,7 @@ namespace Outlook.WorkItems.Extension.Managers
                 {
                     elt.Remove();
                     favorites.Remove(ftp);
-                    doc.Save(appDataFolder);
+                    doc.Save(filePath);
                 }
             }
         }
