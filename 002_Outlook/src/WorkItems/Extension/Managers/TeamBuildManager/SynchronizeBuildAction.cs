@@ -88,15 +88,15 @@ namespace Outlook.WorkItems.Extension.Managers.TeamBuildManager
             // folder throws here.
             foreach (Outlook.AppointmentItem item in folder.Items)
             {
-                Outlook.UserProperty userProp = item.UserProperties.Find("BuildUri", Missing.Value);
-                if (userProp != null)
-                    if (!buildUris.Contains(userProp.Value.ToString()))
-                        buildUris.Add(userProp.Value.ToString());
+                Outlook.UserProperty buildUriProp = item.UserProperties.Find("BuildUri", Missing.Value);
+                if (buildUriProp != null)
+                    if (!buildUris.Contains(buildUriProp.Value.ToString()))
+                        buildUris.Add(buildUriProp.Value.ToString());
 
-                Outlook.UserProperty userProp2 = item.UserProperties.Find("BuildDefinitionUri", Missing.Value);
-                if (userProp2 != null)
-                    if (!definitionBuildUris.ContainsKey(userProp2.Value.ToString()))
-                        definitionBuildUris.Add(userProp2.Value.ToString(), item);
+                Outlook.UserProperty definitionUriProp = item.UserProperties.Find("BuildDefinitionUri", Missing.Value);
+                if (definitionUriProp != null)
+                    if (!definitionBuildUris.ContainsKey(definitionUriProp.Value.ToString()))
+                        definitionBuildUris.Add(definitionUriProp.Value.ToString(), item);
 
             }
 
@@ -166,19 +166,18 @@ namespace Outlook.WorkItems.Extension.Managers.TeamBuildManager
                             comments += Environment.NewLine;
                         }
 
-                        IBuildInformationNode node2 = detail.Information.GetNodesByType(Microsoft.TeamFoundation.Build.Common.InformationTypes.ConfigurationSummary, true).FirstOrDefault();
-                        if (node2 != null)
+                        IBuildInformationNode summaryNode = detail.Information.GetNodesByType(Microsoft.TeamFoundation.Build.Common.InformationTypes.ConfigurationSummary, true).FirstOrDefault();
+                        if (summaryNode != null)
                         {
-                            comments += node2.Fields[Microsoft.TeamFoundation.Build.Common.InformationFields.Platform] + " | " + node2.Fields[Microsoft.TeamFoundation.Build.Common.InformationFields.Flavor] +  Environment.NewLine;
-                            comments += node2.Fields[Microsoft.TeamFoundation.Build.Common.InformationFields.TotalCompilationErrors] + " error(s), "
-                                        + node2.Fields[Microsoft.TeamFoundation.Build.Common.InformationFields.TotalCompilationWarnings] + " warning(s) " 
+                            comments += summaryNode.Fields[Microsoft.TeamFoundation.Build.Common.InformationFields.Platform] + " | " + summaryNode.Fields[Microsoft.TeamFoundation.Build.Common.InformationFields.Flavor] +  Environment.NewLine;
+                            comments += summaryNode.Fields[Microsoft.TeamFoundation.Build.Common.InformationFields.TotalCompilationErrors] + " error(s), "
+                                        + summaryNode.Fields[Microsoft.TeamFoundation.Build.Common.InformationFields.TotalCompilationWarnings] + " warning(s) " 
                                         +   Environment.NewLine;
                         }
 
 
-                        foreach (IBuildInformationNode node1 in detail.Information.GetNodesByType(Microsoft.TeamFoundation.Build.Common.InformationTypes.BuildError, true))
+                        foreach (IBuildInformationNode node in detail.Information.GetNodesByType(Microsoft.TeamFoundation.Build.Common.InformationTypes.BuildError, true))
                         {
-                            IBuildInformationNode node = node1;
                             comments += "    ";
                             if (node.Fields.ContainsKey(InformationFields.File))
                                 comments += node.Fields[InformationFields.File];
@@ -189,9 +188,8 @@ namespace Outlook.WorkItems.Extension.Managers.TeamBuildManager
                         }
 
 
-                        foreach (IBuildInformationNode node1 in detail.Information.GetNodesByType(Microsoft.TeamFoundation.Build.Common.InformationTypes.BuildWarning, true))
+                        foreach (IBuildInformationNode node in detail.Information.GetNodesByType(Microsoft.TeamFoundation.Build.Common.InformationTypes.BuildWarning, true))
                         {
-                            IBuildInformationNode node = node1;
                             comments += "    ";
                             if (node.Fields.ContainsKey(InformationFields.File))
                                 comments += node.Fields[InformationFields.File];
