@@ -123,10 +123,10 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
 
                     if (itemWithConversation != null)
                     {
-                        var test = itemWithConversation.ItemProperties["RelatedWIIds"].Value.ToString();
+                        var wiIdText = itemWithConversation.ItemProperties["RelatedWIIds"].Value.ToString();
                         int wiId = 0;
                         // If the stored value does not parse as an integer, wi stays null.
-                        if (Int32.TryParse(test, out wiId))
+                        if (Int32.TryParse(wiIdText, out wiId))
                         {
                             wi = store.GetWorkItem(wiId);
                         }
