@@ -73,46 +73,46 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                 AppointmentItem item = ((Inspector)this.Context).CurrentItem as AppointmentItem;
                 if (item != null)
                 {
-                    ItemProperty property = item.ItemProperties["TeamProject"];
+                    ItemProperty projectProperty = item.ItemProperties["TeamProject"];
                     // The meeting's own TeamProject/TeamServer properties take precedence; both
                     // must be present and non-empty or the next source is tried.
-                    ItemProperty property2 = item.ItemProperties["TeamServer"];
-                    bool flag = false;
-                    if (((property != null) && !string.IsNullOrEmpty(property.Value.ToString())) && ((property2 != null) && !string.IsNullOrEmpty(property2.Value.ToString())))
+                    ItemProperty serverProperty = item.ItemProperties["TeamServer"];
+                    bool projectFound = false;
+                    if (((projectProperty != null) && !string.IsNullOrEmpty(projectProperty.Value.ToString())) && ((serverProperty != null) && !string.IsNullOrEmpty(serverProperty.Value.ToString())))
                     {
-                        TfsTeamProjectCollection projectCollection = TfsTeamProjectCollectionFactory.GetTeamProjectCollection(new Uri(property2.Value.ToString()));
+                        TfsTeamProjectCollection projectCollection = TfsTeamProjectCollectionFactory.GetTeamProjectCollection(new Uri(serverProperty.Value.ToString()));
                         this.m_WorkItemStore = projectCollection.GetService<WorkItemStore>();
-                        this.m_projectName = property.Value.ToString();
+                        this.m_projectName = projectProperty.Value.ToString();
                         this.splitButton1.Label = this.m_projectName;
-                        flag = true;
+                        projectFound = true;
                     }
                     // Fallback to a project linked to the folder that holds the appointment, keyed
                     // by the folder's EntryID.
-                    if (!flag)
+                    if (!projectFound)
                     {
                         MAPIFolder folder = item.Parent as MAPIFolder;
                         if ((folder != null) && TeamProjectLinksManager.ContainsTeamProjectLink(folder.EntryID))
                         {
                             TeamProjectLink teamProjectLink = TeamProjectLinksManager.GetTeamProjectLink(folder.EntryID);
-                            TfsTeamProjectCollection projectCollection2 = TfsTeamProjectCollectionFactory.GetTeamProjectCollection(new Uri(teamProjectLink.TeamServerUri));
-                            this.m_WorkItemStore = projectCollection2.GetService<WorkItemStore>();
+                            TfsTeamProjectCollection projectCollection = TfsTeamProjectCollectionFactory.GetTeamProjectCollection(new Uri(teamProjectLink.TeamServerUri));
+                            this.m_WorkItemStore = projectCollection.GetService<WorkItemStore>();
                             this.m_projectName = teamProjectLink.TeamProjectName;
                             this.splitButton1.Label = teamProjectLink.TeamProjectName;
-                            flag = true;
+                            projectFound = true;
                         }
                     }
                     // Last resort: the default favorite project. If none exists this throws and
                     // the catch leaves the ribbon unconfigured.
-                    if (!flag)
+                    if (!projectFound)
                     {
                         FavoriteTeamProject defaultTeamProject = FavoritesTeamProjectManager.GetDefaultTeamProject();
-                        TfsTeamProjectCollection projectCollection3 = TfsTeamProjectCollectionFactory.GetTeamProjectCollection(new Uri(defaultTeamProject.TeamServerUri));
-                        this.m_WorkItemStore = projectCollection3.GetService<WorkItemStore>();
+                        TfsTeamProjectCollection projectCollection = TfsTeamProjectCollectionFactory.GetTeamProjectCollection(new Uri(defaultTeamProject.TeamServerUri));
+                        this.m_WorkItemStore = projectCollection.GetService<WorkItemStore>();
                         this.m_projectName = defaultTeamProject.TeamProjectName;
                         this.splitButton1.Label = defaultTeamProject.TeamProjectName;
-                        flag = true;
+                        projectFound = true;
                     }
-                    if (flag)
+                    if (projectFound)
                     {
                         this.InitWorkItemTypes();
                         this.btnAttachWI.Enabled = true;
@@ -155,23 +155,23 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                                     // Files are downloaded under their own names into the temp folder,
                                     // so a document with the same name overwrites an earlier download
                                     // before it is attached.
-                                    string str3 = System.IO.Path.GetTempPath().ToString() + @"\";
-                                    client.DownloadFile(text1, str3 + filename);
-                                    item.Attachments.Add(str3 + filename, OlAttachmentType.olByValue, Missing.Value, filename);
+                                    string tempFolder = System.IO.Path.GetTempPath().ToString() + @"\";
+                                    client.DownloadFile(text1, tempFolder + filename);
+                                    item.Attachments.Add(tempFolder + filename, OlAttachmentType.olByValue, Missing.Value, filename);
                                 }
                             }
                             else
                             {
                                 // Each link is prepended, so with several documents the last one
                                 // chosen ends up first in the body.
-                                string str4 = string.Format("\"{0}\" \r\n", text1);
+                                string link = string.Format("\"{0}\" \r\n", text1);
                                 if (item.Body == null)
                                 {
-                                    item.Body = str4;
+                                    item.Body = link;
                                 }
                                 else
                                 {
-                                    item.Body = item.Body.Insert(0, str4);
+                                    item.Body = item.Body.Insert(0, link);
                                 }
                             }
                         }
@@ -211,28 +211,28 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                     this.btnCreateWI.Enabled = true;
                     this.btnSendAttachments.Enabled = true;
                     this.btnRelatedWI.Enabled = true;
-                    AppointmentItem context = ((Inspector)this.Context).CurrentItem as AppointmentItem;
-                    if (context != null)
+                    AppointmentItem item = ((Inspector)this.Context).CurrentItem as AppointmentItem;
+                    if (item != null)
                     {
-                        ItemProperty property = context.ItemProperties["TeamProject"];
-                        if (property == null)
+                        ItemProperty projectProperty = item.ItemProperties["TeamProject"];
+                        if (projectProperty == null)
                         {
                             // ItemProperties returns null for an unknown name, so the property is
                             // created before its value is set.
-                            context.ItemProperties.Add("TeamProject", OlUserPropertyType.olText, false, Missing.Value);
-                            property = context.ItemProperties["TeamProject"];
+                            item.ItemProperties.Add("TeamProject", OlUserPropertyType.olText, false, Missing.Value);
+                            projectProperty = item.ItemProperties["TeamProject"];
                         }
-                        property.Value = form.ProjectName;
-                        ItemProperty property2 = context.ItemProperties["TeamServer"];
-                        if (property2 == null)
+                        projectProperty.Value = form.ProjectName;
+                        ItemProperty serverProperty = item.ItemProperties["TeamServer"];
+                        if (serverProperty == null)
                         {
-                            context.ItemProperties.Add("TeamServer", OlUserPropertyType.olText, false, Missing.Value);
-                            property2 = context.ItemProperties["TeamServer"];
+                            item.ItemProperties.Add("TeamServer", OlUserPropertyType.olText, false, Missing.Value);
+                            serverProperty = item.ItemProperties["TeamServer"];
                         }
-                        property2.Value = form.ServerUri;
+                        serverProperty.Value = form.ServerUri;
                         // Saving persists the new properties; the work item type list is then
                         // rebuilt for the newly chosen project.
-                        context.Save();
+                        item.Save();
                         this.InitWorkItemTypes();
                     }
                     
@@ -251,15 +251,15 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
             {
                 this.btnCreateWI.Items.Clear();
             }
-            RibbonDropDownItem item = new RibbonDropDownItem();
-            item.Label = "select type";
-            this.btnCreateWI.Items.Add(item);
+            RibbonDropDownItem placeholder = new RibbonDropDownItem();
+            placeholder.Label = "select type";
+            this.btnCreateWI.Items.Add(placeholder);
             foreach (WorkItemType type in this.m_WorkItemStore.Projects[this.m_projectName].WorkItemTypes)
             {
-                RibbonDropDownItem item2 = new RibbonDropDownItem();
-                item2.Label = type.Name;
-                item2.Tag = type;
-                this.btnCreateWI.Items.Add(item2);
+                RibbonDropDownItem typeItem = new RibbonDropDownItem();
+                typeItem.Label = type.Name;
+                typeItem.Tag = type;
+                this.btnCreateWI.Items.Add(typeItem);
             }
         }
 
@@ -270,16 +270,16 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
         private void btnCreateWI_SelectionChanged(object sender, RibbonControlEventArgs e)
         {
             RibbonDropDownItem selectedItem = this.btnCreateWI.SelectedItem;
-            WorkItemType tag = selectedItem.Tag as WorkItemType;
-            if (tag != null)
+            WorkItemType workItemType = selectedItem.Tag as WorkItemType;
+            if (workItemType != null)
             {
-                AppointmentItem context = ((Inspector)this.Context).CurrentItem as AppointmentItem;
-                if (context != null)
+                AppointmentItem item = ((Inspector)this.Context).CurrentItem as AppointmentItem;
+                if (item != null)
                 {
                     
-                    WorkItem workItem = tag.NewWorkItem();
+                    WorkItem workItem = workItemType.NewWorkItem();
                     WorkItemMapping mapping = new WorkItemMapping();
-                    using (DefineMappingForm form = new DefineMappingForm(tag, context.Application, mapping, false, false))
+                    using (DefineMappingForm form = new DefineMappingForm(workItemType, item.Application, mapping, false, false))
                     {
                         if (form.ShowDialog() == DialogResult.OK)
                         {
@@ -288,9 +288,9 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                             // at the work item's default.
                             foreach (MappingField field in form.Mapping.MappingFields)
                             {
-                                if (!string.IsNullOrEmpty(field.MessageFieldName) && (context.ItemProperties[field.MessageFieldName] != null) && (context.ItemProperties[field.MessageFieldName].Value != null))
+                                if (!string.IsNullOrEmpty(field.MessageFieldName) && (item.ItemProperties[field.MessageFieldName] != null) && (item.ItemProperties[field.MessageFieldName].Value != null))
                                 {
-                                    workItem.Fields[field.WIFieldName].Value = context.ItemProperties[field.MessageFieldName].Value;
+                                    workItem.Fields[field.WIFieldName].Value = item.ItemProperties[field.MessageFieldName].Value;
                                 }
                                 else if (!string.IsNullOrEmpty(field.StaticValue))
                                 {
@@ -302,25 +302,25 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                     }
                     // The viewer is shown even when the mapping dialog is cancelled, so the user
                     // can still fill in the new work item by hand.
-                    using (WIViewerForm form2 = new WIViewerForm(this.m_WorkItemStore, workItem, true))
+                    using (WIViewerForm viewerForm = new WIViewerForm(this.m_WorkItemStore, workItem, true))
                     {
-                        if (form2.ShowDialog() == DialogResult.OK)
+                        if (viewerForm.ShowDialog() == DialogResult.OK)
                         {
                             workItem.Save();
                             // RelatedWIIds holds work item ids each followed by ';', for example
                             // "12;57;". New ids are appended, so the same id can appear more than
                             // once.
-                            ItemProperty property = context.ItemProperties["RelatedWIIds"];
+                            ItemProperty property = item.ItemProperties["RelatedWIIds"];
                             if (property == null)
                             {
-                                context.ItemProperties.Add("RelatedWIIds", OlUserPropertyType.olText, false, Missing.Value);
-                                property = context.ItemProperties["RelatedWIIds"];
+                                item.ItemProperties.Add("RelatedWIIds", OlUserPropertyType.olText, false, Missing.Value);
+                                property = item.ItemProperties["RelatedWIIds"];
                                 property.Value = "";
                             }
-                            string str = property.Value.ToString();
-                            str = str + workItem.Id + ";";
-                            property.Value = str;
-                            context.Save();
+                            string relatedIds = property.Value.ToString();
+                            relatedIds = relatedIds + workItem.Id + ";";
+                            property.Value = relatedIds;
+                            item.Save();
                         }
                     }
                    
@@ -359,9 +359,9 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                                 // write; links and embedded items are skipped.
                                 if (attachment.Type == OlAttachmentType.olByValue)
                                 {
-                                    string str3 = System.IO.Path.Combine(System.IO.Path.GetTempPath(), attachment.FileName);
-                                    attachment.SaveAsFile(str3);
-                                    selectedWorkItem.Attachments.Add(new Microsoft.TeamFoundation.WorkItemTracking.Client.Attachment(str3));
+                                    string attachmentPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), attachment.FileName);
+                                    attachment.SaveAsFile(attachmentPath);
+                                    selectedWorkItem.Attachments.Add(new Microsoft.TeamFoundation.WorkItemTracking.Client.Attachment(attachmentPath));
                                 }
                             }
                         }
@@ -375,9 +375,9 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                             property = item.ItemProperties["RelatedWIIds"];
                             property.Value = "";
                         }
-                        string str4 = property.Value.ToString();
-                        str4 = str4 + selectedWorkItem.Id + ";";
-                        property.Value = str4;
+                        string relatedIds = property.Value.ToString();
+                        relatedIds = relatedIds + selectedWorkItem.Id + ";";
+                        property.Value = relatedIds;
                         item.Save();
                     }
                 }
@@ -418,17 +418,17 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                 UserProperty property = item.UserProperties.Find("BuildUri", Missing.Value);
                 if ((property != null) && (property.Value != null))
                 {
-                    string str = property.Value.ToString();
-                    if (str.Contains("#"))
+                    string buildUri = property.Value.ToString();
+                    if (buildUri.Contains("#"))
                     {
-                        string[] strArray2 = str.Split(new char[] { '#' });
-                        TfsTeamProjectCollection projectCollection = TfsTeamProjectCollectionFactory.GetTeamProjectCollection(new Uri(strArray2[0]));
+                        string[] uriParts = buildUri.Split(new char[] { '#' });
+                        TfsTeamProjectCollection projectCollection = TfsTeamProjectCollectionFactory.GetTeamProjectCollection(new Uri(uriParts[0]));
                         TswaClientHyperlinkService service = projectCollection.GetService<TswaClientHyperlinkService>();
                         if (service != null)
                         {
                             // Opens the details page in the default browser; nothing happens when
                             // the collection offers no Web Access hyperlink service.
-                            Uri uri = service.GetViewBuildDetailsUrl(new Uri(strArray2[1]));
+                            Uri uri = service.GetViewBuildDetailsUrl(new Uri(uriParts[1]));
                             Process.Start(uri.ToString());
                         }
                     }
@@ -445,15 +445,15 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                 if ((property != null) && (property.Value != null))
                 {
                     List<Microsoft.TeamFoundation.WorkItemTracking.Client.WorkItem> wiList = new List<Microsoft.TeamFoundation.WorkItemTracking.Client.WorkItem>();
-                    string str = property.Value.ToString();
+                    string relatedIds = property.Value.ToString();
                     // Splitting the trailing ';' yields an empty last entry, which TryParse
                     // rejects, so "12;57;" gives ids 12 and 57.
-                    foreach (string str2 in str.Split(new char[] { ';' }))
+                    foreach (string idText in relatedIds.Split(new char[] { ';' }))
                     {
-                        int result = -1;
-                        if (int.TryParse(str2, out result))
+                        int workItemId = -1;
+                        if (int.TryParse(idText, out workItemId))
                         {
-                            wiList.Add(this.m_WorkItemStore.GetWorkItem(result));
+                            wiList.Add(this.m_WorkItemStore.GetWorkItem(workItemId));
                         }
                     }
                     using (RelatedWorkItemsForm form = new RelatedWorkItemsForm(wiList))
