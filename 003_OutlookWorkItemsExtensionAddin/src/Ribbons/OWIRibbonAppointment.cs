@@ -144,8 +144,6 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                         foreach (KeyValuePair<string, string> pair in form.WssDocumentsToDownload)
                         {
                             string path = pair.Key;
-                            string str2 = pair.Value;
-                            string text1 = path;
                             string filename = path.Substring(path.LastIndexOf(@"/") + 1, path.Length - (path.LastIndexOf("/") + 1));
                             if (!form.InsertAsHtmlLink)
                             {
@@ -155,8 +153,8 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                                     // Files are downloaded under their own names into the temp folder,
                                     // so a document with the same name overwrites an earlier download
                                     // before it is attached.
-                                    string tempFolder = System.IO.Path.GetTempPath().ToString() + @"\";
-                                    client.DownloadFile(text1, tempFolder + filename);
+                                    string tempFolder = System.IO.Path.GetTempPath() + @"\";
+                                    client.DownloadFile(path, tempFolder + filename);
                                     item.Attachments.Add(tempFolder + filename, OlAttachmentType.olByValue, Missing.Value, filename);
                                 }
                             }
@@ -164,7 +162,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                             {
                                 // Each link is prepended, so with several documents the last one
                                 // chosen ends up first in the body.
-                                string link = string.Format("\"{0}\" \r\n", text1);
+                                string link = string.Format("\"{0}\" \r\n", path);
                                 if (item.Body == null)
                                 {
                                     item.Body = link;
@@ -399,7 +397,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                     if (item != null)
                     {
                         
-                        item.Attachments.Add(form.FilePath, OlAttachmentType.olByValue, Missing.Value, Missing.Value);
+                        item.Attachments.Add(filePath, OlAttachmentType.olByValue, Missing.Value, Missing.Value);
                     }
                 }
             }
