@@ -172,20 +172,20 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                 btnCreateWI.Items.Clear();
             }
 
-            RibbonDropDownItem item1 = new RibbonDropDownItem();
+            RibbonDropDownItem placeholder = new RibbonDropDownItem();
             // The placeholder has no Tag, so choosing it creates nothing. Index 0 is also where
             // the handler resets the selection after each use.
-            item1.Label = "select type";
-            btnCreateWI.Items.Add(item1);
+            placeholder.Label = "select type";
+            btnCreateWI.Items.Add(placeholder);
 
 
             foreach (WorkItemType wt in m_WorkItemStore.Projects[m_projectName].WorkItemTypes)
             {
-                RibbonDropDownItem item2 = new RibbonDropDownItem();
-                item2.Label = wt.Name;
+                RibbonDropDownItem typeItem = new RibbonDropDownItem();
+                typeItem.Label = wt.Name;
                 // The handler reads the WorkItemType back from Tag to create the item.
-                item2.Tag = wt;
-                btnCreateWI.Items.Add(item2);
+                typeItem.Tag = wt;
+                btnCreateWI.Items.Add(typeItem);
             }
         }
 
