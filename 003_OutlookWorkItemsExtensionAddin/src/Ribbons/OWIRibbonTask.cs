@@ -352,9 +352,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                         foreach (KeyValuePair<string, string> selectedDoc in form.WssDocumentsToDownload)
                         {
                             string selectedDocLocation = selectedDoc.Key;
-                            string selectedWorkItemTitle = selectedDoc.Value;
 
-                            string downloadDescriptor = selectedDocLocation;
                             // The display name is the text after the last '/', e.g. ".../Shared
                             // Documents/spec.doc" gives "spec.doc". A location with no '/' keeps
                             // its whole text.
@@ -369,7 +367,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                                     // already ends in one. Files with the same name overwrite each
                                     // other here.
                                     String workFolder = System.IO.Path.GetTempPath() + @"\";
-                                    webClient.DownloadFile(downloadDescriptor, workFolder + attachmentDisplayName);
+                                    webClient.DownloadFile(selectedDocLocation, workFolder + attachmentDisplayName);
 
                                     item.Attachments.Add(workFolder + attachmentDisplayName, Outlook.OlAttachmentType.olByValue, Type.Missing, attachmentDisplayName);
                                 }
@@ -378,7 +376,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                             {
                                 // Each link is quoted and put in front of the body, so several
                                 // links appear in reverse order of selection.
-                                string insertLinkString = string.Format("\"{0}\" \r\n", downloadDescriptor);
+                                string insertLinkString = string.Format("\"{0}\" \r\n", selectedDocLocation);
 
                                 // An empty body is replaced outright rather than prefixed.
                                 if (item.Body == null)
@@ -407,7 +405,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                     if (item != null)
                     {
                         // The report file is attached by value, which copies it into the task.
-                        item.Attachments.Add(form.FilePath, Outlook.OlAttachmentType.olByValue, Type.Missing, Type.Missing);
+                        item.Attachments.Add(reportPath, Outlook.OlAttachmentType.olByValue, Type.Missing, Type.Missing);
                     }
 
                 }
