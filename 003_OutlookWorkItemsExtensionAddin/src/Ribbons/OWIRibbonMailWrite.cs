@@ -192,7 +192,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
 
                     if (mail != null)
                     {
-                        mail.Attachments.Add(f.FilePath, O.OlAttachmentType.olByValue, Type.Missing, Type.Missing);
+                        mail.Attachments.Add(filePath, O.OlAttachmentType.olByValue, Type.Missing, Type.Missing);
                     }
                 }
             }
@@ -233,9 +233,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                         foreach (var doc in f.WssDocumentsToDownload)
                         {
                             string wssFilePath = doc.Key;
-                            string fileName = doc.Value;
 
-                            string path = wssFilePath;
                             string wssDoc = wssFilePath.Substring(wssFilePath.LastIndexOf("/") + 1, wssFilePath.Length - (wssFilePath.LastIndexOf("/") + 1));
 
                             if (!f.InsertAsHtmlLink)
@@ -245,7 +243,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                                     webClient.UseDefaultCredentials = true;
 
                                     string tempFilePath = GetTempFilePath(wssDoc);
-                                    webClient.DownloadFile(path, tempFilePath);
+                                    webClient.DownloadFile(wssFilePath, tempFilePath);
 
                                     mail.Attachments.Add(tempFilePath, O.OlAttachmentType.olByValue, Type.Missing, wssDoc);
                                 }
@@ -255,7 +253,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                                 int bodyLocation = mail.HTMLBody.IndexOf("<body");
                                 int addAfter = mail.HTMLBody.IndexOf('>', bodyLocation);
 
-                                string htmlLink = string.Format(@"<a href=""{0}"">{1}</a><br />", path, wssDoc);
+                                string htmlLink = string.Format(@"<a href=""{0}"">{1}</a><br />", wssFilePath, wssDoc);
 
                                 mail.HTMLBody = mail.HTMLBody.Insert(addAfter + 1, htmlLink);
                             }
