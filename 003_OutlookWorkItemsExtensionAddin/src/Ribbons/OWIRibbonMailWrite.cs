@@ -54,25 +54,20 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
                         string htmlTable = @"<table class=MsoTableMediumGrid3Accent6 border=1 cellspacing=0 cellpadding=0 style='border-collapse:collapse;border:none;mso-border-alt:solid white 1.0pt;mso-border-themecolor:background1;mso-yfti-tbllook:1184;mso-padding-alt:0cm 5.4pt 0cm 5.4pt'>
                                                             <tr style='mso-yfti-irow:-1;mso-yfti-firstrow:yes'>";
 
-                        foreach (var item in aFieldsToInsert)
+                        foreach (Field aField in aFieldsToInsert)
                         {
-                            Field aField = item as Field;
                             htmlTable +=
                                                             @"<td  valign=top style='border:solid white 1.0pt;mso-border-themecolor:background1;border-bottom:solid white 3.0pt;mso-border-bottom-themecolor:background1;background:#F79646;mso-background-themecolor:accent6;padding:0cm 5.4pt 0cm 5.4pt'>
                                                                 <p class=MsoNormal style='mso-yfti-cnfc:5'><span class=SpellE><b><span style='font-size:12.0pt;font-family:""Times New Roman"",""serif"";color:windowtext;mso-fareast-language:FR'>" + aField.Name + "</span></b></span><b><span style='font-size:12.0pt;font-family:\"Times New Roman\",\"serif\";color:windowtext;mso-fareast-language:FR'><o:p></o:p></span></b></p></td>";
                         }
                         htmlTable += "</tr>";
 
-                        foreach (var item in aWorkItems)
+                        foreach (WorkItem aWorkItem in aWorkItems)
                         {
-                            var aWorkItem = item as WorkItem;
-
                             htmlTable += "<tr style='mso-yfti-irow:0'>";
 
-                            foreach (var field in aFieldsToInsert)
+                            foreach (Field aField in aFieldsToInsert)
                             {
-                                Field aField = field as Field;
-
                                 if (aWorkItem.Fields.Contains(aField.Name))
                                 {
 
