@@ -152,7 +152,7 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
                 string[] streamids;
                 byte[] content;
                 Controls.ReportNode node = teamTreeViewUC1.treeView1.SelectedNode as Controls.ReportNode;
-                content = reportViewer1.ServerReport.Render(e.Extension.Name, deviceInfo, out mmimeType, out encoding, out fileNameExtension, out streamids, out warnings);
+                content = reportViewer1.ServerReport.Render(extension, deviceInfo, out mmimeType, out encoding, out fileNameExtension, out streamids, out warnings);
                 string folderPath = System.IO.Path.GetTempPath();
                 // GetTempPath ends with a separator, so "Bugs" and "pdf" give something like
                 // "...\Temp\Bugs.pdf". An existing file of that name is overwritten.
@@ -274,8 +274,8 @@ namespace Outlook.WorkItems.Extension.Addin.Forms
 
             // Only non-public instance methods match, so this finds a one-argument RefreshReport
             // overload rather than the public parameterless one.
-            System.Reflection.MethodInfo ss = reportViewerType.GetMethod("RefreshReport", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            ss.Invoke(reportViewer2005, new object[] { 0 });
+            System.Reflection.MethodInfo refreshReportMethod = reportViewerType.GetMethod("RefreshReport", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            refreshReportMethod.Invoke(reportViewer2005, new object[] { 0 });
         }
 
         void reportViewer1_ReportExport2005(object sender, EventArgs e)
