@@ -450,7 +450,7 @@ namespace Outlook.WorkItems.Extension.Controls
                 bool isSubscribed = System.Convert.ToBoolean(row.Cells[cColSubscribe].Value, System.Globalization.CultureInfo.CurrentCulture);
 
                 // Check that email has been entered 
-                if (row.Cells[2].ErrorText.Length > 0)
+                if (row.Cells[cColAddresses].ErrorText.Length > 0)
                 {
                     return false;
                 }
