@@ -262,24 +262,24 @@ namespace Outlook.WorkItems.Extension.Controls
                 {
                     DataGridViewRow row             = m_grid.Rows[e.RowIndex];
 
-                    DataGridViewCell optInCell      = row.Cells[cColAddresses];
+                    DataGridViewCell addressCell    = row.Cells[cColAddresses];
 
                     // Convert.ToBoolean returns false for a null cell value, so an unset check box
                     // counts as unsubscribed.
                     bool isSubscribed               = System.Convert.ToBoolean(row.Cells[cColSubscribe].Value, System.Globalization.CultureInfo.CurrentCulture);
-                    string enteredEmailAddress      = HandleNull(optInCell.Value).Trim();
+                    string enteredEmailAddress      = HandleNull(addressCell.Value).Trim();
                     if (e.ColumnIndex == cColSubscribe)
                     {
                         // if susbscription turned on and empty email address, use default email address
                         if (isSubscribed && string.IsNullOrEmpty(enteredEmailAddress))
                         {
-                            optInCell.Value         = m_defaultEmailAddress;
+                            addressCell.Value       = m_defaultEmailAddress;
                             enteredEmailAddress     = m_defaultEmailAddress;
                         }
                         // if unsubscribed and default email address entered, clear email address
                         else if (!isSubscribed && String.Equals(enteredEmailAddress, m_defaultEmailAddress, StringComparison.CurrentCultureIgnoreCase))
                         {
-                            optInCell.Value         = String.Empty;
+                            addressCell.Value       = String.Empty;
                             enteredEmailAddress     = String.Empty;
                         }
                     }
@@ -287,13 +287,13 @@ namespace Outlook.WorkItems.Extension.Controls
                     // Unsubscribed rows never show an error, whatever the address cell holds.
                     if (!isSubscribed || IsValidEmailEntry(enteredEmailAddress))
                     {
-                        optInCell.ErrorText =
+                        addressCell.ErrorText =
                             string.Empty;
                     }
 
                     else
                     {
-                        optInCell.ErrorText =
+                        addressCell.ErrorText =
                             "You must enter at least one e-mail address to sign up for an alert. To enter more than one e-mail address, separate each address with a semicolon or comma.";
                     }
                 }
