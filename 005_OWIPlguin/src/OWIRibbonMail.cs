@@ -36,20 +36,20 @@ namespace OWIPlguin
             // The cast assumes Context is an inspector showing a mail item, which matches this
             // ribbon's mail-read RibbonType.
             MailItem item = (MailItem)((Inspector)Context).CurrentItem;
-            ItemProperty ip = item.ItemProperties["TeamProject"];
+            ItemProperty projectProperty = item.ItemProperties["TeamProject"];
             ItemProperty serverProperty = item.ItemProperties["TeamServer"];
 
             // Both stored properties must exist and be non-empty; otherwise the ribbon stays in
             // its no-project state.
-            if (ip != null &&
-                !string.IsNullOrEmpty(ip.Value.ToString()) &&
+            if (projectProperty != null &&
+                !string.IsNullOrEmpty(projectProperty.Value.ToString()) &&
                 serverProperty != null &&
                 !string.IsNullOrEmpty(serverProperty.Value.ToString()))
             {
                 // The store is built from the saved server name, so reopening the message brings
                 // back its project without the picker.
                 m_WorkItemStore = new WorkItemStore(new TeamFoundationServer(serverProperty.Value.ToString()));
-                m_projectName = ip.Value.ToString();
+                m_projectName = projectProperty.Value.ToString();
                 splitButton1.Label = m_projectName;
                 btnAttachWI.Enabled = true;
                 btnCreateWI.Enabled = true;
