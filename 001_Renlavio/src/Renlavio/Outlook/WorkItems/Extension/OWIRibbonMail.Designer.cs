@@ -93,7 +93,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
             this.btnCreateWI.Name = "btnCreateWI";
             this.btnCreateWI.ScreenTip = "Create new Work Item";
             this.btnCreateWI.ShowImage = true;
-            this.btnCreateWI.SelectionChanged += new System.EventHandler<Microsoft.Office.Tools.Ribbon.RibbonControlEventArgs>(this.dropDown1_SelectionChanged);
+            this.btnCreateWI.SelectionChanged += new System.EventHandler<Microsoft.Office.Tools.Ribbon.RibbonControlEventArgs>(this.btnCreateWI_SelectionChanged);
             // 
             // btnAttachWI
             // 

@@ -62,12 +62,12 @@ namespace Renlavio.Outlook.WorkItems.Extension
                 if (mailItem != null)
                 {
                     Outlook.ItemProperty itemProperty = mailItem.ItemProperties["TeamProject"];
-                    Outlook.ItemProperty itemSrerverProperty = mailItem.ItemProperties["TeamServer"];
+                    Outlook.ItemProperty itemServerProperty = mailItem.ItemProperties["TeamServer"];
                     bool hasProject = false;
                     if (itemProperty != null && !string.IsNullOrEmpty(itemProperty.Value.ToString())
-                        && itemSrerverProperty != null && !string.IsNullOrEmpty(itemSrerverProperty.Value.ToString()))
+                        && itemServerProperty != null && !string.IsNullOrEmpty(itemServerProperty.Value.ToString()))
                     {
-                        m_WorkItemStore = new WorkItemStore(new TeamFoundationServer(itemSrerverProperty.Value.ToString()));
+                        m_WorkItemStore = new WorkItemStore(new TeamFoundationServer(itemServerProperty.Value.ToString()));
                         m_projectName = itemProperty.Value.ToString();
                         splitButton1.Label = m_projectName;
                         hasProject = true;
@@ -157,13 +157,13 @@ namespace Renlavio.Outlook.WorkItems.Extension
                         }
                         itemProperty.Value = selectTeamProjectForm.ProjectName;
 
-                        Outlook.ItemProperty itemSrerverProperty = mailItem.ItemProperties["TeamServer"];
-                        if (itemSrerverProperty == null)
+                        Outlook.ItemProperty itemServerProperty = mailItem.ItemProperties["TeamServer"];
+                        if (itemServerProperty == null)
                         {
                             mailItem.ItemProperties.Add("TeamServer", Outlook.OlUserPropertyType.olText, false, System.Reflection.Missing.Value);
-                            itemSrerverProperty = mailItem.ItemProperties["TeamServer"];
+                            itemServerProperty = mailItem.ItemProperties["TeamServer"];
                         }
-                        itemSrerverProperty.Value = selectTeamProjectForm.ServerName;
+                        itemServerProperty.Value = selectTeamProjectForm.ServerName;
                         mailItem.Save();
 
                         InitWorkItemTypes();
@@ -246,7 +246,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
 
         }
 
-        private void dropDown1_SelectionChanged(object sender, RibbonControlEventArgs e)
+        private void btnCreateWI_SelectionChanged(object sender, RibbonControlEventArgs e)
         {
             RibbonDropDownItem item = btnCreateWI.SelectedItem;
 
