@@ -59,7 +59,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
             resources.ApplyResources(this.chkAddAttachMailToAttachWI, "chkAddAttachMailToAttachWI");
             this.chkAddAttachMailToAttachWI.Name = "chkAddAttachMailToAttachWI";
             this.chkAddAttachMailToAttachWI.UseVisualStyleBackColor = true;
-            this.chkAddAttachMailToAttachWI.CheckedChanged += new System.EventHandler(this.checkBox3_CheckedChanged);
+            this.chkAddAttachMailToAttachWI.CheckedChanged += new System.EventHandler(this.chkAddAttachMailToAttachWI_CheckedChanged);
             // 
             // label2
             // 

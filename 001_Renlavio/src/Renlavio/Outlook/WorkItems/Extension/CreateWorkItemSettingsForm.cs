@@ -90,7 +90,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
 			WorkItemTypeItem wiItem = cbWorkItemTypes.SelectedItem as WorkItemTypeItem;
 			if (wiItem == null)
 				return;
-			WorkItemType wiType = wiItem.WorkItemType as WorkItemType;
+			WorkItemType wiType = wiItem.WorkItemType;
 			// An unsaved work item of the chosen type, built only to preview its form.
 			WorkItem wi = new WorkItem(wiType);
 
@@ -105,7 +105,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
 			WorkItemTypeItem wiItem = cbWorkItemTypes.SelectedItem as WorkItemTypeItem;
 			if (wiItem != null)
 			{
-				using(var defMapping = new DefineMappingForm((WorkItemType)wiItem.WorkItemType, m_folder.Application,
+				using(var defMapping = new DefineMappingForm(wiItem.WorkItemType, m_folder.Application,
 					m_action.Mapping))
 				{
 					if (defMapping.ShowDialog() == DialogResult.OK)
@@ -113,7 +113,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
 						m_action.Mapping = defMapping.Mapping;
 						// Stamps the returned mapping with the current type name so the saved XML
 						// records which type its fields belong to.
-						m_action.Mapping.WorkItemType = ((WorkItemType)((WorkItemTypeItem)cbWorkItemTypes.SelectedItem).WorkItemType).Name;
+						m_action.Mapping.WorkItemType = ((WorkItemTypeItem)cbWorkItemTypes.SelectedItem).WorkItemType.Name;
 					}
 				}
 			}
@@ -137,7 +137,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
 			}
 		}
 
-		private void checkBox3_CheckedChanged(object sender, EventArgs e)
+		private void chkAddAttachMailToAttachWI_CheckedChanged(object sender, EventArgs e)
 		{
 			m_action.AddMessageAttachments = chkAddAttachMailToAttachWI.Checked;
 		}
