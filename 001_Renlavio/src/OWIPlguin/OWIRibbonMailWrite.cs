@@ -234,10 +234,10 @@ namespace OWIPlguin
                     {
                         foreach (var pair in form.WssDocumentsToDownload)
                         {
-                            string serverUrl = pair.Key;
-                            string documentsFolderUrl = pair.Value;
+                            string documentPath = pair.Key;
+                            string serverName = pair.Value;
 
-                            var tpc = new Microsoft.TeamFoundation.Client.TeamFoundationServer(documentsFolderUrl);
+                            var tpc = new Microsoft.TeamFoundation.Client.TeamFoundationServer(serverName);
 
                             var registrationService = (Microsoft.TeamFoundation.Server.IRegistration)
                             tpc.GetService(typeof(Microsoft.TeamFoundation.Server.IRegistration));
@@ -251,8 +251,8 @@ namespace OWIPlguin
                                     portalBaseUrl = serviceInterface.Url;
                             }
 
-                            var url = portalBaseUrl + "/" + serverUrl;
-                            var serverFileName = serverUrl.Substring(serverUrl.LastIndexOf("/") + 1, serverUrl.Length - (serverUrl.LastIndexOf("/") + 1));
+                            var url = portalBaseUrl + "/" + documentPath;
+                            var serverFileName = documentPath.Substring(documentPath.LastIndexOf("/") + 1, documentPath.Length - (documentPath.LastIndexOf("/") + 1));
 
                             if (form.InsertAsHtmlLink == false)
                             {
