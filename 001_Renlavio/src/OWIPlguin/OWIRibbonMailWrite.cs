@@ -164,8 +164,6 @@ namespace OWIPlguin
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {
-                    string filePath = form.FilePath;
-
                     MailItem mailItem = ((Inspector)Context).CurrentItem as MailItem;
 
                     if (mailItem != null)

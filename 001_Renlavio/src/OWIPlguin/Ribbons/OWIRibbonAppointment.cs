@@ -557,8 +557,6 @@ namespace OWIPlguin.Ribbons
             {
                 if (dlgReportViewer.ShowDialog() == DialogResult.OK)
                 {
-                    String reportPath = dlgReportViewer.FilePath;
-
                     AppointmentItem appointmentItem = ((Outlook.Inspector)this.Context).CurrentItem as AppointmentItem;
                     if (appointmentItem != null)
                     {

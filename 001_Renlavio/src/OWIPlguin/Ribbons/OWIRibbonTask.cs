@@ -380,8 +380,6 @@ namespace OWIPlguin.Ribbons
             {
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
-                    string strPathToFile = dlg.FilePath;
-
                     var task = ((Outlook.Inspector)this.Context).CurrentItem as Outlook.TaskItem;
 
                     if (task != null)
