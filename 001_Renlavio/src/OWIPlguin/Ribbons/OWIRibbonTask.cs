@@ -104,11 +104,11 @@ namespace OWIPlguin.Ribbons
                         // The default favorite is the final fallback, so bProjectFound is always
                         // true past this point and any failure, including a null favorite, lands
                         // in the empty catch.
-                        var project2 = FavoritesTeamProjectManager.GetDefaultTeamProject();
+                        var favoriteProject = FavoritesTeamProjectManager.GetDefaultTeamProject();
 
-                        m_WorkItemStore = new Microsoft.TeamFoundation.WorkItemTracking.Client.WorkItemStore(new Microsoft.TeamFoundation.Client.TeamFoundationServer(project2.TeamServerName));
-                        m_projectName = project2.TeamProjectName;
-                        this.splitButton1.Label = project2.TeamProjectName;
+                        m_WorkItemStore = new Microsoft.TeamFoundation.WorkItemTracking.Client.WorkItemStore(new Microsoft.TeamFoundation.Client.TeamFoundationServer(favoriteProject.TeamServerName));
+                        m_projectName = favoriteProject.TeamProjectName;
+                        this.splitButton1.Label = favoriteProject.TeamProjectName;
                         bProjectFound = true;
                     }
 
@@ -279,11 +279,11 @@ namespace OWIPlguin.Ribbons
                     {
                         // The task file goes to the roaming application data folder under the name
                         // from the dialog and stays there after upload.
-                        string strTempFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                        string strAppDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                         string strFileName = dlg.FileName;
                         Outlook.OlSaveAsType fileFormat = dlg.FileFormat;
 
-                        string fileFullPath = strTempFolder + "\\" + strFileName;
+                        string fileFullPath = strAppDataFolder + "\\" + strFileName;
 
                         //
                         // Save task as file
