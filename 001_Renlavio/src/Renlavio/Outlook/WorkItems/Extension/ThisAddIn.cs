@@ -27,7 +27,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
         private void createLinkTP_Click(Office.CommandBarButton Ctrl, ref bool CancelDefault)
         {
             // The button's Tag holds the folder path that GetFolderFromPath resolves to a folder.
-            MAPIFolder folder = this.GetFolderFromPath(((Office._CommandBarButton)(Ctrl)).Tag.ToString());
+            MAPIFolder folder = this.GetFolderFromPath(Ctrl.Tag.ToString());
             using (global::Outlook.WorkItems.Extension.Addin.Forms.FolderLinkTeamProjectForm frm = new global::Outlook.WorkItems.Extension.Addin.Forms.FolderLinkTeamProjectForm(folder))
             {
                 // Folder events are re-initialised only when the dialog returns OK, so a cancelled
