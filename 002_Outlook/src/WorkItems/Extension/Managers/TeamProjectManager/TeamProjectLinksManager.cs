@@ -18,7 +18,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
         /// <summary>
         /// Contains the path of the folder links file
         /// </summary>
-        private static string appDataFolder;
+        private static string folderLinksFile;
 
         /// <summary>
         /// Contains the all teamProject.
@@ -35,17 +35,16 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
         /// </summary>
         static TeamProjectLinksManager()
         {
-            // Despite its name, this field holds the full path of the links file, not the folder.
-            appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\OWIPlugin\FolderLinks.owi";
+            folderLinksFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\OWIPlugin\FolderLinks.owi";
 
             teamProjectLinks = new Dictionary<string, TeamProjectLink>();
             workItemsStores = new Dictionary<string, WorkItemStore>();
 
-            if (File.Exists(appDataFolder))
+            if (File.Exists(folderLinksFile))
             {
                 // A missing FolderLink attribute or LinkTFS element throws a
                 // NullReferenceException while reading, which also fails type initialization.
-                XDocument xTeamProjectLinks = XDocument.Load("file:///" + appDataFolder);
+                XDocument xTeamProjectLinks = XDocument.Load("file:///" + folderLinksFile);
 
                 TeamProjectLink teamProjectLink;
 
@@ -135,9 +134,9 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
 
             // The file is reloaded from disk, not rebuilt from the dictionary, so elements are
             // only replaced one by one and the rest of the file stays as read.
-            if (File.Exists(appDataFolder))
+            if (File.Exists(folderLinksFile))
             {
-                xTeamProjectLinks = XDocument.Load("file:///" + appDataFolder);
+                xTeamProjectLinks = XDocument.Load("file:///" + folderLinksFile);
 
                 // Every child of the root must carry an entryId attribute; one without it makes
                 // this lookup throw.
@@ -155,7 +154,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
                 xTeamProjectLinks = new XDocument(new XElement("FolderLinks"));
             }
 
-            XElement xcontact =
+            XElement xFolderLink =
                 new XElement("FolderLink",
                     new XAttribute("entryId", entryId),
                     new XAttribute("storeId", storeId),
@@ -166,19 +165,19 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
 
             if(action != null)
             {
-                xcontact.Element("LinkTFS").Add(action.SerializeAction());
+                xFolderLink.Element("LinkTFS").Add(action.SerializeAction());
             }
 
             if (uploadAction != null)
             {
-                xcontact.Element("LinkTFS").Add(uploadAction.SerializeAction());
+                xFolderLink.Element("LinkTFS").Add(uploadAction.SerializeAction());
             }
 
             // The updated link is appended last, so its position in the file changes on every
             // save.
-            xTeamProjectLinks.Root.Add(xcontact);
+            xTeamProjectLinks.Root.Add(xFolderLink);
 
-            xTeamProjectLinks.Save(appDataFolder);
+            xTeamProjectLinks.Save(folderLinksFile);
         }
 
         /// <summary>
@@ -243,16 +242,16 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
             // is gone in memory but comes back on the next start.
             teamProjectLinks.Remove(entryId);
 
-            if (File.Exists(appDataFolder))
+            if (File.Exists(folderLinksFile))
             {
-                XDocument xTeamProjectLinks = XDocument.Load("file:///" + appDataFolder);
+                XDocument xTeamProjectLinks = XDocument.Load("file:///" + folderLinksFile);
 
                 var elt = xTeamProjectLinks.Root.Elements().Where(elt2 => elt2.Attribute("entryId").Value == entryId).FirstOrDefault();
 
                 if (elt != null)
                     elt.Remove();
 
-                xTeamProjectLinks.Save(appDataFolder);
+                xTeamProjectLinks.Save(folderLinksFile);
             }
         }
     }
