@@ -319,8 +319,8 @@ namespace OWIPlguin.Ribbons
                             // Each document can come from a different server, so the portal base
                             // URL is looked up per document through the "Wss" registration.
                             TeamFoundationServer tfs = new TeamFoundationServer(serverName);
-                            IRegistration configurationServer = (IRegistration)tfs.GetService(typeof(IRegistration));
-                            RegistrationEntry[] entries = configurationServer.GetRegistrationEntries("Wss");
+                            IRegistration registration = (IRegistration)tfs.GetService(typeof(IRegistration));
+                            RegistrationEntry[] entries = registration.GetRegistrationEntries("Wss");
                             string wssSiteUrl = null;
                             // If several interfaces are named "BaseSiteUrl", the last one wins.
                             foreach (ServiceInterface serviceInterface in entries[0].ServiceInterfaces)
