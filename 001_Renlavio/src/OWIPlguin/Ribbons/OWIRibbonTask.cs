@@ -104,11 +104,11 @@ namespace OWIPlguin.Ribbons
                         // The default favorite is the final fallback, so bProjectFound is always
                         // true past this point and any failure, including a null favorite, lands
                         // in the empty catch.
-                        var project2 = FavoritesTeamProjectManager.GetDefaultTeamProject();
+                        var favoriteProject = FavoritesTeamProjectManager.GetDefaultTeamProject();
 
-                        m_WorkItemStore = new Microsoft.TeamFoundation.WorkItemTracking.Client.WorkItemStore(new Microsoft.TeamFoundation.Client.TeamFoundationServer(project2.TeamServerName));
-                        m_projectName = project2.TeamProjectName;
-                        this.splitButton1.Label = project2.TeamProjectName;
+                        m_WorkItemStore = new Microsoft.TeamFoundation.WorkItemTracking.Client.WorkItemStore(new Microsoft.TeamFoundation.Client.TeamFoundationServer(favoriteProject.TeamServerName));
+                        m_projectName = favoriteProject.TeamProjectName;
+                        this.splitButton1.Label = favoriteProject.TeamProjectName;
                         bProjectFound = true;
                     }
 
@@ -279,11 +279,11 @@ namespace OWIPlguin.Ribbons
                     {
                         // The task file goes to the roaming application data folder under the name
                         // from the dialog and stays there after upload.
-                        string strTempFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                        string strAppDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                         string strFileName = dlg.FileName;
                         Outlook.OlSaveAsType fileFormat = dlg.FileFormat;
 
-                        string fileFullPath = strTempFolder + "\\" + strFileName;
+                        string fileFullPath = strAppDataFolder + "\\" + strFileName;
 
                         //
                         // Save task as file
@@ -319,8 +319,8 @@ namespace OWIPlguin.Ribbons
                             // Each document can come from a different server, so the portal base
                             // URL is looked up per document through the "Wss" registration.
                             TeamFoundationServer tfs = new TeamFoundationServer(serverName);
-                            IRegistration configurationServer = (IRegistration)tfs.GetService(typeof(IRegistration));
-                            RegistrationEntry[] entries = configurationServer.GetRegistrationEntries("Wss");
+                            IRegistration registration = (IRegistration)tfs.GetService(typeof(IRegistration));
+                            RegistrationEntry[] entries = registration.GetRegistrationEntries("Wss");
                             string wssSiteUrl = null;
                             // If several interfaces are named "BaseSiteUrl", the last one wins.
                             foreach (ServiceInterface serviceInterface in entries[0].ServiceInterfaces)
@@ -380,8 +380,6 @@ namespace OWIPlguin.Ribbons
             {
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
-                    string strPathToFile = dlg.FilePath;
-
                     var task = ((Outlook.Inspector)this.Context).CurrentItem as Outlook.TaskItem;
 
                     if (task != null)
