@@ -13,9 +13,9 @@ namespace OWIPlguin
 	internal static class TeamProjectLinksManager
 	{
 		/// <summary>
-		/// Outlook AppData repository
+		/// Contains the path of the folder links file
 		/// </summary>
-		static string appDataFolder;
+		static string filePath;
 		/// <summary>
 		/// Internal link bank between folder and team project
 		/// </summary>
@@ -31,15 +31,15 @@ namespace OWIPlguin
 		/// </summary>
 		static TeamProjectLinksManager()
 		{
-			appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\OWIPlugin\FolderLinks.owi" ;
+			filePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\OWIPlugin\FolderLinks.owi" ;
 			teamProjectLinks = new Dictionary<string, TeamProjectLink>();
 			workItemsStores = new Dictionary<string, WorkItemStore>();
 
-			if (File.Exists(appDataFolder))
+			if (File.Exists(filePath))
 			{
 				// Loaded through a file URI built from the path; the same form is used wherever
 				// the file is read again.
-				XDocument doc = XDocument.Load(@"file:///" + appDataFolder);
+				XDocument doc = XDocument.Load(@"file:///" + filePath);
 				TeamProjectLink teamLink;
 				foreach (XElement folderLink in doc.Root.Elements("FolderLink"))
 				{
@@ -90,9 +90,9 @@ namespace OWIPlguin
 
 			XDocument doc = null;
 			
-			if (File.Exists(appDataFolder))
+			if (File.Exists(filePath))
 			{
-				doc = XDocument.Load(@"file:///" + appDataFolder);
+				doc = XDocument.Load(@"file:///" + filePath);
 				// The old element is removed before the new one is appended, keeping at most one
 				// FolderLink per entryId in the file.
 				XElement existing = doc.Root.Elements("FolderLink").Where(elt => (string)elt.Attribute("entryId") == entryId).FirstOrDefault();
@@ -108,7 +108,7 @@ namespace OWIPlguin
 
 			// The whole document is rewritten on each change, so the file always mirrors the
 			// in-memory links after a successful save.
-			doc.Save(appDataFolder);
+			doc.Save(filePath);
 		}
 
 		/// <summary>
@@ -189,16 +189,16 @@ namespace OWIPlguin
 			// The link is dropped from memory before the file is touched, so a failed save still
 			// leaves it unlinked for this session.
 			teamProjectLinks.Remove(entryId);
-			if (File.Exists(appDataFolder))
+			if (File.Exists(filePath))
 			{
-				XDocument doc = XDocument.Load(@"file:///" + appDataFolder);
+				XDocument doc = XDocument.Load(@"file:///" + filePath);
 				// Unlike the add path, this reads entryId with Value, so any child without that
 				// attribute throws.
 				XElement toDelete = doc.Root.Elements().Where(elt => elt.Attribute("entryId").Value == entryId).FirstOrDefault();
 				if(toDelete != null)
 				  toDelete.Remove();
 				
-				doc.Save(appDataFolder);
+				doc.Save(filePath);
 			}
 		}
 	}

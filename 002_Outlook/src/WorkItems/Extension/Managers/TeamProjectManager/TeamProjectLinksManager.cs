@@ -18,7 +18,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
         /// <summary>
         /// Contains the path of the folder links file
         /// </summary>
-        private static string folderLinksFile;
+        private static string filePath;
 
         /// <summary>
         /// Contains the all teamProject.
@@ -35,16 +35,16 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
         /// </summary>
         static TeamProjectLinksManager()
         {
-            folderLinksFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\OWIPlugin\FolderLinks.owi";
+            filePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\OWIPlugin\FolderLinks.owi";
 
             teamProjectLinks = new Dictionary<string, TeamProjectLink>();
             workItemsStores = new Dictionary<string, WorkItemStore>();
 
-            if (File.Exists(folderLinksFile))
+            if (File.Exists(filePath))
             {
                 // A missing FolderLink attribute or LinkTFS element throws a
                 // NullReferenceException while reading, which also fails type initialization.
-                XDocument xTeamProjectLinks = XDocument.Load("file:///" + folderLinksFile);
+                XDocument xTeamProjectLinks = XDocument.Load("file:///" + filePath);
 
                 TeamProjectLink teamProjectLink;
 
@@ -134,9 +134,9 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
 
             // The file is reloaded from disk, not rebuilt from the dictionary, so elements are
             // only replaced one by one and the rest of the file stays as read.
-            if (File.Exists(folderLinksFile))
+            if (File.Exists(filePath))
             {
-                xTeamProjectLinks = XDocument.Load("file:///" + folderLinksFile);
+                xTeamProjectLinks = XDocument.Load("file:///" + filePath);
 
                 // Every child of the root must carry an entryId attribute; one without it makes
                 // this lookup throw.
@@ -177,7 +177,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
             // save.
             xTeamProjectLinks.Root.Add(xFolderLink);
 
-            xTeamProjectLinks.Save(folderLinksFile);
+            xTeamProjectLinks.Save(filePath);
         }
 
         /// <summary>
@@ -242,16 +242,16 @@ namespace Outlook.WorkItems.Extension.Managers.TeamProjectManager
             // is gone in memory but comes back on the next start.
             teamProjectLinks.Remove(entryId);
 
-            if (File.Exists(folderLinksFile))
+            if (File.Exists(filePath))
             {
-                XDocument xTeamProjectLinks = XDocument.Load("file:///" + folderLinksFile);
+                XDocument xTeamProjectLinks = XDocument.Load("file:///" + filePath);
 
                 var elt = xTeamProjectLinks.Root.Elements().Where(elt2 => elt2.Attribute("entryId").Value == entryId).FirstOrDefault();
 
                 if (elt != null)
                     elt.Remove();
 
-                xTeamProjectLinks.Save(folderLinksFile);
+                xTeamProjectLinks.Save(filePath);
             }
         }
     }
