@@ -392,12 +392,11 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {
-                    string filePath = form.FilePath;
                     AppointmentItem item = ((Inspector)this.Context).CurrentItem as AppointmentItem;
                     if (item != null)
                     {
                         
-                        item.Attachments.Add(filePath, OlAttachmentType.olByValue, Missing.Value, Missing.Value);
+                        item.Attachments.Add(form.FilePath, OlAttachmentType.olByValue, Missing.Value, Missing.Value);
                     }
                 }
             }

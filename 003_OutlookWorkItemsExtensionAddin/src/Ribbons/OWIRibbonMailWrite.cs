@@ -181,13 +181,11 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
             {
                 if (f.ShowDialog() == DialogResult.OK)
                 {
-                    string filePath = f.FilePath;
-
                     O.MailItem mail = (this.Context as O.Inspector).CurrentItem as O.MailItem;
 
                     if (mail != null)
                     {
-                        mail.Attachments.Add(filePath, O.OlAttachmentType.olByValue, Type.Missing, Type.Missing);
+                        mail.Attachments.Add(f.FilePath, O.OlAttachmentType.olByValue, Type.Missing, Type.Missing);
                     }
                 }
             }

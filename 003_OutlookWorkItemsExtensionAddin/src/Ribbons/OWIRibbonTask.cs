@@ -400,12 +400,11 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
             {
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    string reportPath = form.FilePath;
                     var item = ((Outlook.Inspector)Context).CurrentItem as Outlook.TaskItem;
                     if (item != null)
                     {
                         // The report file is attached by value, which copies it into the task.
-                        item.Attachments.Add(reportPath, Outlook.OlAttachmentType.olByValue, Type.Missing, Type.Missing);
+                        item.Attachments.Add(form.FilePath, Outlook.OlAttachmentType.olByValue, Type.Missing, Type.Missing);
                     }
 
                 }
