@@ -46,7 +46,7 @@ namespace Outlook.WorkItems.Extension.Managers.TeamBuildManager
 
         #endregion
 
-        #region IBuildLinkAction Members
+        #region IAction<MAPIFolder> Members
 
         public void DeserializeAction(XElement action)
         {
