@@ -13,7 +13,6 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
     using System.IO;
     using System.Net;
     using System.Reflection;
-    using System.Threading;
     using System.Windows.Forms;
     using Outlook.WorkItems.Extension.Addin.Forms;
     using Outlook.WorkItems.Extension.Managers;
@@ -46,7 +45,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
             this.btnSendAttachments.Enabled = false;
             this.btnRelatedWI.Enabled = false;
             // The four buttons stay disabled until the project lookup succeeds.
-            this.InitSelectedProject(null);
+            this.InitSelectedProject();
             AppointmentItem item = ((Inspector)this.Context).CurrentItem as AppointmentItem;
             if (item != null)
             {
@@ -66,7 +65,7 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
         /// and the label as "No project selected", or as the project whose work item types could
         /// not be read.
         /// </summary>
-        private void InitSelectedProject(object state)
+        private void InitSelectedProject()
         {
             try
             {

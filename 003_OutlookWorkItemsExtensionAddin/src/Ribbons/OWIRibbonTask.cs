@@ -8,7 +8,6 @@ using Outlook.WorkItems.Extension.Managers;
 using System.IO;
 using Microsoft.Office.Core;
 using System.Net;
-using System.Threading;
 using Outlook.WorkItems.Extension.Addin.Forms;
 
 namespace Outlook.WorkItems.Extension.Addin.Ribbons
@@ -38,10 +37,10 @@ namespace Outlook.WorkItems.Extension.Addin.Ribbons
             btnSendAttachments.Enabled = false;
 
             // The buttons stay disabled until a project has been resolved.
-            InitSelectedProject(null);
+            InitSelectedProject();
         }
 
-        private void InitSelectedProject(object state)
+        private void InitSelectedProject()
         {
             try
             {

@@ -4,7 +4,6 @@ namespace OWIPlguin.Ribbons
     using System.Collections.Generic;
     using System.Drawing;
     using System.IO;
-    using System.Threading;
     using System.Windows.Forms;
     using Renlavio.Outlook.WorkItems.Extension;
     using Microsoft.Office.Interop.Outlook;
@@ -225,7 +224,7 @@ namespace OWIPlguin.Ribbons
 
             // The three buttons are disabled first and stay disabled until InitSelectedProject
             // enables them.
-            InitSelectedProject(null);
+            InitSelectedProject();
 
             btnOpenAttachedWI.Enabled = false;
 
@@ -252,7 +251,7 @@ namespace OWIPlguin.Ribbons
         /// the default favourite. Any exception is swallowed, which leaves the buttons disabled and
         /// the label at "No project selected".
         /// </summary>
-        private void InitSelectedProject(object state)
+        private void InitSelectedProject()
         {
             try
             {

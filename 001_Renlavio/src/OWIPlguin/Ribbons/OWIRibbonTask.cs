@@ -33,7 +33,7 @@ namespace OWIPlguin.Ribbons
             this.btnAttachWI.Enabled = false;
             this.btnCreateWI.Enabled = false;
             this.btnSendAttachments.Enabled = false;
-            InitSelectedProject(null);
+            InitSelectedProject();
 
             this.btnOpenAttachedWI.Enabled = false;
 
@@ -57,7 +57,7 @@ namespace OWIPlguin.Ribbons
         /// Runs from Load, on the inspector's thread, so the buttons stay disabled until the
         /// store connects; every exception is swallowed and leaves them disabled.
         /// </summary>
-        private void InitSelectedProject(object state)
+        private void InitSelectedProject()
         {
             try
             {

@@ -9,7 +9,6 @@ using Microsoft.TeamFoundation.Client;
 using OWIPlguin.Managers;
 using System.Windows.Forms;
 using OWIPlguin.Forms;
-using System.Threading;
 using System.Xml.Linq;
 using OWIPlguin;
 using TeamProjectLink = Outlook.WorkItems.Extension.Managers.TeamProjectManager.TeamProjectLink;
@@ -35,7 +34,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
             btnAttachWI.Enabled = false;
             btnCreateWI.Enabled = false;
             btnSendAttachments.Enabled = false;
-            InitSelectedProject(null);
+            InitSelectedProject();
 
             btnOpenAttachedWI.Enabled = false;   
             Outlook.MailItem mailItem = ((Outlook.Inspector)Context).CurrentItem as Outlook.MailItem;
@@ -53,7 +52,7 @@ namespace Renlavio.Outlook.WorkItems.Extension
             }
         }
 
-        private void InitSelectedProject(object state)
+        private void InitSelectedProject()
         {
             try
             {
